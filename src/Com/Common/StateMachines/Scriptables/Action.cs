@@ -1,0 +1,8 @@
+using UnityEngine;
+namespace Com.Common.StateMachines.Scriptables
+{
+	public abstract class Action : ScriptableObject
+	{
+		public abstract void Act(StateController controller);
+	}
+}

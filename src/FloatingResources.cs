@@ -1,0 +1,88 @@
+using UnityEngine;
+
+/// <summary>
+/// Drifting resource that bobs and tilts; clicking it tries to store a new resource in the Hangar.
+/// </summary>
+public class FloatingResources : LinearObject, IInteractable
+{
+    [Header("Bobbling Position")]
+    [SerializeField] private float m_amplitudeSinus = 1;
+    [SerializeField] private float m_frequenceSinus = 1;
+    private Vector3 m_startPos = Vector3.zero;
+
+    [Header("Bobbling Rotation")]
+    [SerializeField] private float m_amplitudeSinusRotation = 45;
+    [SerializeField] private float m_frequenceSinusRotation = 0.5f;
+
+    private Vector3 m_newPosBobble;
+    [SerializeField] private SO_ResourceDatas m_resourceDatas;
+
+    public void OnClick()
+    {
+        // A resource item is created before knowing whether the Hangar accepts it.
+        Com.Diluvian.ResourceHandling.ResourceItem resource = ResourcesManager.CreateResource(m_resourceDatas);
+        bool addRes;
+        Com.Diluvian.Villages.Village.TryEnterRoom<Com.Diluvian.ResourceHandling.I_ResourceHandler>(Com.Diluvian.Data.E_RoomType.Hangar, resource, out addRes);
+
+        // Its position is read before it is moved, and used as the target of the collect
+        // animation.
+        Vector3 temPos = resource.transform.position;
+
+        if (addRes)
+        {
+            // When accepted, the floating object goes back to the pool and the item animates from
+            // here to its stored position.
+            m_poolObject.DisposeObject();
+            resource.SetPosition(this.transform.position);
+            resource.PlayCollectAnimation(temPos);
+        }
+        else
+        {
+            // When refused, the newly created item is returned to the pool and the floating object
+            // stays.
+            resource.GetComponent<PoolObject>().DisposeObject();
+        }
+    }
+
+    public void OnClickUp()
+    {
+
+    }
+
+    public void OnDoubleClick()
+    {
+
+    }
+
+    public void OnExit()
+    {
+
+    }
+
+    public void OnHover()
+    {
+
+    }
+
+    public void OnStayHover()
+    {
+
+    }
+
+    /// <summary>
+    /// The sine offset is added every frame, not set, so position keeps accumulating; e.g.
+    /// amplitude 1 adds up to one unit per frame.
+    /// </summary>
+    protected override void Update()
+    {
+        m_newPosBobble = m_startPos;
+        m_newPosBobble.y = m_amplitudeSinus * Mathf.Sin(Time.time * m_frequenceSinus);
+        this.transform.position += m_newPosBobble;
+
+        // Rotation swings between minus and plus m_amplitudeSinusRotation degrees around Z.
+        this.transform.rotation = Quaternion.AngleAxis(m_amplitudeSinusRotation * Mathf.Sin(Time.time * m_frequenceSinusRotation), Vector3.forward);
+
+        base.Update();
+
+    }
+}
