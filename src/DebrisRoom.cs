@@ -1,4 +1,3 @@
-using Account;
 using Com.Diluvian.Villages;
 using Com.Diluvian.ResourceHandling;
 using TMPro;

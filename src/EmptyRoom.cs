@@ -1,4 +1,3 @@
-using _Project.Code.Sprites;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -22,7 +22,7 @@ public class FloatingResources : LinearObject, IInteractable
         // A resource item is created before knowing whether the Hangar accepts it.
         Com.Diluvian.ResourceHandling.ResourceItem resource = ResourcesManager.CreateResource(m_resourceDatas);
         bool addRes;
-        Com.Diluvian.Villages.Village.TryEnterRoom<Com.Diluvian.ResourceHandling.I_ResourceHandler>(Com.Diluvian.Data.E_RoomType.Hangar, resource, out addRes);
+        Com.Diluvian.Villages.Village.TryEnterRoom<Com.Diluvian.ResourceHandling.I_ResourceHandler>(E_RoomType.Hangar, resource, out addRes);
 
         // Its position is read before it is moved, and used as the target of the collect
         // animation.

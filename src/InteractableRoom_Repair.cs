@@ -39,8 +39,10 @@ public class InteractableRoom_Repair : Interactable
         base.OnClick();
 
         // Looks up the filled slot at this cell and passes it to the repair.
-        ConstructionManager.RepairRoom(RoomManager.GetEmplacementFilled(1, Grid.Instance.GetIndexCellByPosition(transform.position)));
+        ClickRoom(RoomManager.GetEmplacementFilled(1, Grid.Instance.GetIndexCellByPosition(transform.position)));
     }
+
+    protected virtual void ClickRoom(Room room) => ConstructionManager.RepairRoom(room);
 
     public override void OnHover()
     {

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Com.Diluvian.Rooms.Storing;
-using Com.Diluvian.Debugging;
 using Com.Common.Emplacements;
 using Com.Diluvian.ResourceHandling;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Com.Common.GUI.DragAndDrop;
-using Com.Diluvian.Construction.Rooms;
 using Com.Diluvian.DayCycleHandling;
 using Com.Diluvian.GlobalDatas;
 using Com.Diluvian.Rooms;

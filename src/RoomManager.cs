@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using searchableSO;
 using System;
 using Com.Diluvian.ResourceHandling;
 

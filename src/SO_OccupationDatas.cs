@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Com.Diluvian.GlobalDatas;
 using Com.Diluvian.Rooms;
-using Com.Diluvian.Data;
 
 /// <summary>
 /// Occupation asset listing the rooms tied to it.

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Com.Diluvian.ResourceHandling;
-using Com.Diluvian.Data;
 
 /// <summary>
 /// Resource asset; both consume methods raise the same event.
@@ -30,6 +29,11 @@ public class SO_ResourceDatas : ScriptableObject, I_ResourceHandler
     }
 
     public int GetLevel()
+    {
+        return m_level;
+    }
+
+    public int GetValueCurrent()
     {
         return m_level;
     }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Com.Diluvian.Rooms;
-using Com.Diluvian.Data;
 using Com.Diluvian.ResourceHandling;
 
 /// <summary>

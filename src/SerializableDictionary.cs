@@ -116,3 +116,14 @@ public class SerializableDictionary<TKey, TValue, TValueStorage> : SerializableD
     protected override TValue GetValue(TValueStorage[] storage, int i) { return storage[i].data; }
     protected override void SetValue(TValueStorage[] storage, int i, TValue value) { storage[i] = new TValueStorage(); storage[i].data = value; }
 }
+
+public static class SerializableDictionary
+{
+    /// <summary>
+    /// Holds one value, so values Unity cannot serialize in an array are wrapped in an object.
+    /// </summary>
+    public class Storage<T>
+    {
+        public T data;
+    }
+}

@@ -1,7 +1,7 @@
 using Com.Common.Emplacements;
 using Com.Diluvian.Rooms;
-using Com.Diluvian.Rooms.Behaviours;
 using Com.Diluvian.Rooms.Hosting;
+using Com.Diluvian.Rooms.Storing;
 using Com.Diluvian.TradeHandling;
 using Com.Diluvian.VehicleHandling;
 using Com.Diluvian.WorkHandling;
@@ -38,6 +38,7 @@ namespace Com.Diluvian.Villages
                 m_Rooms.Add(type, new List<Room>());
             }
             m_Rooms[type].Add(room);
+            ListenToResourceStocking(true);
         }
 
         /// <summary>
@@ -136,9 +137,17 @@ namespace Com.Diluvian.Villages
             m_Rooms = null;
         }
 
+        /// <summary>
+        /// Shows on the HUD the items that the village's storing rooms of this type hold.
+        /// </summary>
         private static void UpdateResourceQuantity(E_ResourceType resource)
         {
-
+            int quantity = 0;
+            foreach (StoringRoom storingRoom in _instance.GetComponentsInChildren<StoringRoom>())
+            {
+                if (storingRoom.StorageType == resource) { quantity += storingRoom.CurrentStock; }
+            }
+            ResourceHandling.GUI.HUD_Resources.SetResourceQuantity(resource, quantity);
         }
         private void InitializeRoomLogs()
         {
@@ -146,8 +155,29 @@ namespace Com.Diluvian.Villages
         private void AddExistingRooms()
         {
         }
+        /// <summary>
+        /// Removes before adding, so a room listened to again is never counted twice.
+        /// </summary>
         private void ListenToResourceStocking(bool listen)
         {
+            foreach (StoringRoom storingRoom in GetComponentsInChildren<StoringRoom>())
+            {
+                foreach (Emplacement<ResourceHandling.I_ResourceHandler> storage in storingRoom.Emplacements)
+                {
+                    storage.OnFill -= Storage_OnChange;
+                    storage.OnEmpty -= Storage_OnChange;
+                    if (listen)
+                    {
+                        storage.OnFill += Storage_OnChange;
+                        storage.OnEmpty += Storage_OnChange;
+                    }
+                }
+            }
+        }
+
+        private void Storage_OnChange(Emplacement<ResourceHandling.I_ResourceHandler> storage)
+        {
+            UpdateResourceQuantity(storage.GetComponentInParent<StoringRoom>().StorageType);
         }
         #endregion
     }

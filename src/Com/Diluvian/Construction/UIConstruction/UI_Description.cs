@@ -12,7 +12,6 @@ using Com.Diluvian.ResourceHandling;
 using Com.Diluvian.Rooms;
 using Com.Diluvian.Rooms.Hosting;
 using Com.Diluvian.Rooms.Storing;
-using Com.Diluvian.Construction.Rooms;
 
 namespace Com.Diluvian.Construction.UIConstruction
 {
@@ -375,7 +374,7 @@ namespace Com.Diluvian.Construction.UIConstruction
                     m_Character_CurrentRoom.Show = true;
                     m_Character_CurrentRoom.Sprite = character.CurrentRoom.GetUISprite();
                 }
-                if (character.CurrentAction != CharacterActor.E_ActionType.NONE)
+                if (character.CurrentAction != CharacterActor.E_ActionType.None)
                 {
                     m_Character_CurrentActivity.Show = true;
                     m_Character_CurrentActivity.Sprite = m_Activities[character.CurrentAction];

@@ -6,7 +6,6 @@ using Com.Diluvian.CharacterHandling.UI;
 using Com.Diluvian.GlobalDatas;
 using Com.Diluvian.Rooms;
 using Com.Diluvian.WorkHandling;
-using Com.Diluvian.GameControl;
 
 
 namespace Com.Diluvian.ActionHandling.Actors.Exileds.Characters

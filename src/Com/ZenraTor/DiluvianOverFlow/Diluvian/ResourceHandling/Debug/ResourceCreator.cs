@@ -1,5 +1,3 @@
-using Com.Common.Resources;
-using Com.Diluvian.ResourceHandling.Processing.Productors;
 using Com.Diluvian.ResourceHandling;
 using UnityEngine;
 using UnityEngine.UI;

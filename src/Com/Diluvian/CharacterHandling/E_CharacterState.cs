@@ -1,0 +1,13 @@
+namespace Com.Diluvian.CharacterHandling
+{
+    public enum E_CharacterState
+    {
+        Idle,
+        Walk,
+        Hi,
+        Build,
+        Work,
+        Sit,
+        Sit_Eat
+    }
+}

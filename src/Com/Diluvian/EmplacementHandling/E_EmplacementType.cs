@@ -1,0 +1,9 @@
+namespace Com.Diluvian.EmplacementHandling
+{
+    public enum E_EmplacementType
+    {
+        Hosting,
+        Building,
+        Working
+    }
+}

@@ -1,0 +1,9 @@
+namespace Com.Diluvian.MoraleHandling
+{
+    public enum E_MoraleState
+    {
+        Sad,
+        Neutral,
+        Happy
+    }
+}

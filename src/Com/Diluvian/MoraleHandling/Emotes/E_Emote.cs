@@ -1,0 +1,9 @@
+namespace Com.Diluvian.MoraleHandling.Emotes
+{
+    public enum E_Emote
+    {
+        Sad,
+        Neutral,
+        Happy
+    }
+}

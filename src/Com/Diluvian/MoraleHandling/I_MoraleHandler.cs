@@ -1,0 +1,6 @@
+namespace Com.Diluvian.MoraleHandling
+{
+    public interface I_MoraleHandler
+    {
+    }
+}

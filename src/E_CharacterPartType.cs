@@ -1,0 +1,8 @@
+public enum E_CharacterPartType
+{
+    Head,
+    Body,
+    Arm,
+    Leg,
+    Hat
+}

@@ -1,0 +1,6 @@
+public enum E_HandledBoundariesType
+{
+    XY,
+    XZ,
+    YZ
+}

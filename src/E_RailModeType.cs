@@ -1,0 +1,5 @@
+public enum E_RailModeType
+{
+    Mode_1Cycle,
+    Mode_Yoyo
+}

@@ -1,0 +1,8 @@
+public enum E_ResourceType
+{
+    None = 0,
+    Food,
+    Wood,
+    Metal,
+    Textile
+}

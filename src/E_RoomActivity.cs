@@ -1,0 +1,7 @@
+public enum E_RoomActivity
+{
+    None,
+    Hosting,
+    Storing,
+    Working
+}

@@ -1,0 +1,9 @@
+public enum E_RoomType
+{
+    Lighthouse,
+    Lodgment,
+    Hangar,
+    Kitchen,
+    Workshop,
+    Debris
+}

@@ -1,0 +1,7 @@
+public enum E_SpeciesType
+{
+    None,
+    Human,
+    Amphibian,
+    Avian
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The debris sprites for one room width.
+/// </summary>
+[System.Serializable]
+public class Wrapper_DebrisSprites
+{
+    public List<Sprite> debris = new List<Sprite>();
+}
