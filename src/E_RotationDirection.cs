@@ -1,8 +1,8 @@
 /// <summary>
-/// Cast to int as a sign on an angle; clockwise turns the negative way around z.
+/// Cast to int as a sign on an angle around Vector3.back, where a positive angle turns clockwise.
 /// </summary>
 public enum E_RotationDirection
 {
-    Clockwise = -1,
-    CounterClockwise = 1
+    Clockwise = 1,
+    CounterClockwise = -1
 }

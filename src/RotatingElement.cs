@@ -77,7 +77,7 @@ public class RotatingElement : MonoBehaviour
     {
         if (m_angle > 360 || m_angle < -360)
         {
-            m_angle = m_angle % 360 * (int)m_rotationDirection;
+            m_angle = m_angle % 360;
             OnEndCycle?.Invoke();
         }
 

@@ -61,8 +61,18 @@ namespace UnityEngine
                 {
                     foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-                    type.TypeInitializer?.Invoke(null, null);
+                    if (type.TypeInitializer != null) RunTypeInitializer(type);
                 }
+        }
+
+        // The runtime runs a type initializer once; a call emitted to it runs it again.
+        static void RunTypeInitializer(Type type)
+        {
+            var method = new System.Reflection.Emit.DynamicMethod("cctor", null, Type.EmptyTypes, type.Module, true);
+            var il = method.GetILGenerator();
+            il.Emit(System.Reflection.Emit.OpCodes.Call, type.TypeInitializer);
+            il.Emit(System.Reflection.Emit.OpCodes.Ret);
+            ((Action)method.CreateDelegate(typeof(Action)))();
         }
 
         public static GameObject Find(string name) => gameObjects.FirstOrDefault(g => !g.destroyed && !IsPrefab(g) && g.name == name && g.activeInHierarchy)
