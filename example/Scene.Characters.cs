@@ -106,8 +106,8 @@ public static partial class Scene
     /// when it has no day left or is sad, else it asks for a lodging (once lodged, its day behaviour stops asking).
     /// Building: the card hides, it asks for the room's material and goes to the build spot; on completion it
     /// drops the ask, goes back to its spot and offers again. Hired: it goes to the work spot and from then on
-    /// its occupation asks for the production cost and yields the room's resource. Asks and cancels lower its
-    /// morale, grants raise it.
+    /// its occupation asks for the production cost and yields the room's resource. An ask lowers its morale;
+    /// a grant or a cancel raises it back.
     /// </summary>
     static SO_Behaviour[] ExileBehaviours()
     {
@@ -151,7 +151,7 @@ public static partial class Scene
                 Asset<SO_SetBehaviour>("SetWorking", "m_OnExitActions", A(), "m_OnEnterActions", A(), "m_NextBehaviour", working)),
             "m_OnDoOccupationActions", A(), "m_OnStopOccupationActions", A(cancelTrade));
 
-        var trader = Asset<SO_TraderBehaviour>("TraderBehaviour", "m_OnAskResourceActions", A(lower), "m_OnRequestCancelledActions", A(lower));
+        var trader = Asset<SO_TraderBehaviour>("TraderBehaviour", "m_OnAskResourceActions", A(lower), "m_OnRequestCancelledActions", A(raise));
         return new SO_Behaviour[] { exiled, hostedDay, builder, worker, trader };
     }
 

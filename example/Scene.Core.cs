@@ -34,8 +34,8 @@ public static partial class Scene
     {
         s_GameManager = Add<GameManager>(New("GameManager"), "m_Tags", Tags);
         s_GlobalDatas = Add<GlobalDatasManager>(New("GlobalDatasManager"));
-        SetEntries(s_GlobalDatas, "m_ResourceSprites", new object[] { "key", E_ResourceType.None, "sprite", null },
-            s_Resources.Select(r => new object[] { "key", r, "sprite", Sprite(r.ToString()) }).ToArray());
+        SetEntries(s_GlobalDatas, "m_ResourceSprites", s_Resources.Select(r => new object[] { "key", r, "sprite", Sprite(r.ToString()) })
+            .Append(new object[] { "key", E_ResourceType.None, "sprite", null }).ToArray());
         SetEntries(s_GlobalDatas, "m_SurvivalIcons", new object[] { "key", E_SurvivalWayType.Village, "sprite", Sprite("VillageIcon") });
         SetEntries(s_GlobalDatas, "m_DayCycleSprites", System.Enum.GetValues(typeof(E_DayPart)).Cast<E_DayPart>().Select(p => new object[] { "key", p, "sprite", Sprite(p.ToString()) }).ToArray());
         SetEntries(s_GlobalDatas, "m_EmoteSprites", System.Enum.GetValues(typeof(E_Emote)).Cast<E_Emote>().Select(e => new object[] { "key", e, "sprite", Sprite(e + "Emote") }).ToArray());
@@ -133,6 +133,7 @@ public static partial class Scene
         var dayObject = New("DayUI", Canvas);
         var wheelObject = New("DayWheel", dayObject.transform);
         var icons = Enumerable.Range(0, 4).Select(i => Add<Image>(New("DayIcon" + i, wheelObject.transform))).ToArray();
+        icons[0].sprite = Sprite("Dawn"); icons[1].sprite = Sprite("Morning"); icons[3].sprite = Sprite("Night"); // current, next, last
         Add<Actor>(wheelObject, "m_Behaviours", new SO_Behaviour[0]);
         var wheel = Add<DayWheel>(wheelObject, "m_DayObjectType", E_DayObjectType.UI, "m_DayPartsIcons", icons, "m_RotationSpeed", 1f,
             "m_Curve", AnimationCurve.Linear(0, 0, 1, 1));

@@ -12,6 +12,29 @@ using UnityEngine.Rendering.Universal;
 
 public static partial class Scene
 {
+    // The environment's values, shared with the tests: exterior light colour per day part, the sun's tints
+    // (dawn, sun up, dusk, night), the weathers in E_WeatherType order and the night landscape colour.
+    public static readonly Dictionary<E_DayPart, Color> DayPartColors = new Dictionary<E_DayPart, Color>
+    {
+        { E_DayPart.Dawn, new Color(1f, 0.7f, 0.5f) }, { E_DayPart.Morning, new Color(1f, 0.9f, 0.8f) },
+        { E_DayPart.Noon, Color.white }, { E_DayPart.AfterNoon, new Color(1f, 0.95f, 0.85f) },
+        { E_DayPart.Dusk, new Color(0.9f, 0.5f, 0.4f) }, { E_DayPart.Night, new Color(0.3f, 0.35f, 0.6f) },
+    };
+    public static readonly Color[] SunTints = { new Color(1f, 0.6f, 0.4f), new Color(1f, 1f, 0.9f), new Color(1f, 0.4f, 0.3f), new Color(0.2f, 0.25f, 0.5f) };
+    public static readonly (float light, float saturation, Color sky)[] Weathers =
+    {
+        (1.0f, 10f, new Color(0.5f, 0.8f, 1f)),     // Sunny
+        (0.8f, 0f, new Color(0.6f, 0.7f, 0.8f)),    // Cloudy
+        (0.9f, -5f, new Color(0.6f, 0.75f, 0.9f)),  // Windy
+        (0.6f, -20f, new Color(0.7f, 0.7f, 0.7f)),  // Foggy
+        (0.5f, -30f, new Color(0.4f, 0.45f, 0.5f)), // Rainy
+        (0.4f, -40f, new Color(0.3f, 0.3f, 0.4f)),  // Stormy
+        (0.3f, -60f, new Color(0.2f, 0.2f, 0.25f)), // Tempest
+    };
+    public static readonly Color NightLandscape = new Color(0.25f, 0.3f, 0.5f);
+    /// <summary>The landscape's material, whose colour the weather sets (white by day, NightLandscape at night).</summary>
+    public static Material Landscape;
+
     static void LayoutEnvironment()
     {
         LayoutWeather();
@@ -31,7 +54,6 @@ public static partial class Scene
 
         var sky = Add<SpriteRenderer>(New("Sky", null, 25, 40, 60));
         sky.sprite = Sprite("Sky");
-        Add<SpriteRenderer>(New("Landscape", null, 25, 10, 50)).sprite = Sprite("Landscape");
         var globalLight = Add<Light2D>(New("GlobalLightExterior"));
         var wallLight = Add<Light2D>(New("WallLightExterior"));
 
@@ -39,35 +61,20 @@ public static partial class Scene
         var sun = New("Sun", null, 60, 45);
         Add<Actor>(sun, "m_Behaviours", new SO_Behaviour[0]);
         Add<DayObject>(sun, "m_DayObjectType", E_DayObjectType.Light);
-        Add<Sunlight>(sun, "m_Tint_Dawn", new Color(1f, 0.6f, 0.4f), "m_Tint_SunUp", new Color(1f, 1f, 0.9f),
-            "m_Tint_Dusk", new Color(1f, 0.4f, 0.3f), "m_Tint_Night", new Color(0.2f, 0.25f, 0.5f));
+        Add<Sunlight>(sun, "m_Tint_Dawn", SunTints[0], "m_Tint_SunUp", SunTints[1], "m_Tint_Dusk", SunTints[2], "m_Tint_Night", SunTints[3]);
 
         // One child per weather, in E_WeatherType order: only the current weather's stays active.
         var weather = New("WeatherManager");
         foreach (var type in System.Enum.GetValues(typeof(E_WeatherType)).Cast<E_WeatherType>())
             Add<SpriteRenderer>(New(type.ToString(), weather.transform, 25, 20)).sprite = Sprite(type + "FX");
-        var dayPartColors = new DictionaryDayPartColor
-        {
-            { E_DayPart.Dawn, new Color(1f, 0.7f, 0.5f) }, { E_DayPart.Morning, new Color(1f, 0.9f, 0.8f) },
-            { E_DayPart.Noon, Color.white }, { E_DayPart.AfterNoon, new Color(1f, 0.95f, 0.85f) },
-            { E_DayPart.Dusk, new Color(0.9f, 0.5f, 0.4f) }, { E_DayPart.Night, new Color(0.3f, 0.35f, 0.6f) },
-        };
-        //                 light, saturation, sky colour
-        var weathers = new (float light, float saturation, Color sky)[]
-        {
-            (1.0f, 10f, new Color(0.5f, 0.8f, 1f)),   // Sunny
-            (0.8f, 0f, new Color(0.6f, 0.7f, 0.8f)),  // Cloudy
-            (0.9f, -5f, new Color(0.6f, 0.75f, 0.9f)), // Windy
-            (0.6f, -20f, new Color(0.7f, 0.7f, 0.7f)), // Foggy
-            (0.5f, -30f, new Color(0.4f, 0.45f, 0.5f)), // Rainy
-            (0.4f, -40f, new Color(0.3f, 0.3f, 0.4f)), // Stormy
-            (0.3f, -60f, new Color(0.2f, 0.2f, 0.25f)), // Tempest
-        };
+        var dayPartColors = new DictionaryDayPartColor();
+        foreach (var pair in DayPartColors) dayPartColors.Add(pair.Key, pair.Value);
+        Landscape = new Material("Landscape");
         Add<WeatherManager>(weather, "m_typeToGenerate", System.Enum.GetValues(typeof(E_WeatherType)),
-            "m_volume", Volume, "m_sky", sky, "m_materialBackground", new Material("Landscape"),
-            "m_colorNightLandscape", new Color(0.25f, 0.3f, 0.5f), "m_globalLightExterior", globalLight, "m_wallLightExterior", wallLight,
+            "m_volume", Volume, "m_sky", sky, "m_materialBackground", Landscape,
+            "m_colorNightLandscape", NightLandscape, "m_globalLightExterior", globalLight, "m_wallLightExterior", wallLight,
             "m_dictionaryDayPartColor", dayPartColors,
-            "m_datas", weathers.Select(w => new WeatherData { m_lightIntensity = w.light, m_postProcessSaturation = w.saturation, m_skyColor = w.sky }).ToList());
+            "m_datas", Weathers.Select(w => new WeatherData { m_lightIntensity = w.light, m_postProcessSaturation = w.saturation, m_skyColor = w.sky }).ToList());
     }
 
     /// <summary>Clouds drifting left high up, floating wood drifting right on the water, thunder over the village.</summary>

@@ -23,12 +23,13 @@ public static partial class Scene
             ResourceDatas[r] = Asset<SO_ResourceDatas>(r.ToString(), "m_resourceName", r.ToString(), "m_resourceType", r,
                 "m_level", r == R.Food ? 1 : 0, "m_visual", Sprite(r + "Item"));
 
-        // Room data: cost, yield, time to build (level 0); every room leaves Wood debris; three upgrade levels.
-        RoomData(T.Lighthouse, R.Wood, null, 0);
-        RoomData(T.Lodgment, R.Wood, null, 2);
-        RoomData(T.Hangar, R.Wood, null, 1);
-        RoomData(T.Kitchen, R.Wood, ResourceDatas[R.Food], 2);
-        RoomData(T.Workshop, R.Metal, ResourceDatas[R.Textile], 2);
+        // Room data: cost, yield, time to build and life at level 0 (the Lighthouse and the Hangar take three hits);
+        // every room leaves Wood debris; three upgrade levels, each one more life.
+        RoomData(T.Lighthouse, R.Wood, null, 0, 3);
+        RoomData(T.Lodgment, R.Wood, null, 1, 2);
+        RoomData(T.Hangar, R.Wood, null, 1, 3);
+        RoomData(T.Kitchen, R.Wood, ResourceDatas[R.Food], 1, 2);
+        RoomData(T.Workshop, R.Metal, ResourceDatas[R.Textile], 2, 2);
         RoomDatas[T.Debris] = Asset<SO_RoomDatas>("DebrisDatas", "m_roomName", T.Debris, "m_survivalWay", E_SurvivalWayType.Village,
             "m_upgradeDatas", new List<UpgradeRoomDatas> { new UpgradeRoomDatas { m_maxLifePoint = 1 } }, "m_spriteIconOutside", Sprite("DebrisIcon"));
 
@@ -67,14 +68,14 @@ public static partial class Scene
         StartingRooms.Add((T.Kitchen, new Vector2Int(2, 0)));
     }
 
-    static void RoomData(T type, R cost, SO_ResourceDatas yield, int timeToBuild)
+    static void RoomData(T type, R cost, SO_ResourceDatas yield, int timeToBuild, int life)
     {
         static UpgradeRoomDatas Level(R cost, int time, int life) => new UpgradeRoomDatas { m_upgradeCost = cost, m_timeToBuild = time, m_maxLifePoint = life };
         RoomDatas[type] = Asset<SO_RoomDatas>(type + "Datas", "m_roomName", type, "m_survivalWay", E_SurvivalWayType.Village,
             "m_productionDatas", new ProductionRoomDatas { m_constructionCost = cost, m_yield = yield },
             "m_debrisDatas", new DebrisRoomDatas { m_debrisYield = ResourceDatas[R.Wood], m_quantity = 1 },
             "m_repairDatas", new RepairRoomDatas { m_repairCost = R.Wood, m_timeToRepair = 2 },
-            "m_upgradeDatas", new List<UpgradeRoomDatas> { Level(cost, timeToBuild, 2), Level(R.Wood, 2, 3), Level(R.Metal, 2, 4) },
+            "m_upgradeDatas", new List<UpgradeRoomDatas> { Level(cost, timeToBuild, life), Level(R.Wood, 2, life + 1), Level(R.Metal, 2, life + 2) },
             "m_spriteIconOutside", Sprite(type + "Icon"), "m_hat", Asset<Anima2D.SpriteMesh>(type + "Hat"));
     }
 
@@ -89,7 +90,7 @@ public static partial class Scene
 
     /// <summary>
     /// A room prefab of w x h cells: collider, facade, roof, fences, scraps, poles, bridges, one build step per
-    /// time to build, three upgrade visuals, build spots and the construction effect.
+    /// time to build, two upgrade visuals (the last level has none), build spots and the construction effect.
     /// </summary>
     static Room RoomPrefab(T type, int w, int h, E_RoomActivity activity, params Vector2[] anchors)
     {
@@ -99,7 +100,7 @@ public static partial class Scene
         var t = go.transform;
         var room = Add<Room>(go);
         var outside = Part("Outside", t, width / 2, height / 2, type + "Outside");
-        var levels = Enumerable.Range(0, 3).Select(i => Part("Level" + i, outside.transform, 0, 0, type + "Level" + i, i == 0)).ToList();
+        var levels = Enumerable.Range(0, 2).Select(i => Part("Level" + i, outside.transform, 0, 0, type + "Level" + i, i == 0)).ToList();
         var roofs = Part("Roofs", t, 0, height);
         Part("RoofLeft", roofs.transform, 0.5f, 0.5f, "RoofLeft");
         Part("RoofMiddle", roofs.transform, width / 2, 0.5f, "Roof");

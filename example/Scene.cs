@@ -155,7 +155,7 @@ public static partial class Scene
         for (var t = component.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
                 if (typeof(Com.Common.GUI.UIValue).IsAssignableFrom(f.FieldType))
-                    f.SetValue(component, UIValue(f.FieldType, f.Name.Replace("m_", ""), parent));
+                    f.SetValue(component, UIValue(f.FieldType, f.Name.StartsWith("m_") ? f.Name.Substring(2) : f.Name, parent));
     }
 
     public static Com.Common.GUI.UIValue UIValue(Type type, string name, Transform parent)

@@ -89,7 +89,7 @@ public class BigWave : MonoBehaviour
     }
     private void OnEndTravel()
     {
-        activeWave = true;
+        activeWave = false;
         m_cameraInstance.SetModeMove();
     }
 

@@ -132,9 +132,9 @@ public class DragAndDropController : Controller
         m_hit2D = PlayerController.Instance.LaunchRayCast(m_layerMaskDropArea);
         if (m_hit2D.collider != null)
         {
-            // Compares whole hit structs, so a changing hit point on the same area can count as
-            // entering again.
-            if (m_lastInteractableRayCasted != m_hit2D)
+            // Compares the colliders: hits convert to bool, so comparing them would miss a move
+            // straight from one area onto the next.
+            if (m_lastInteractableRayCasted.collider != m_hit2D.collider)
             {
                 m_CurrentDroppable.OnEnterDrop(m_hit2D.collider);
             }

@@ -533,7 +533,7 @@ public class Room : Interactable
     {
         // The button shows only when occupants are fewer than emplacements.
         RoomComponent<I_OccupationHandler> roomOccupation = GetComponent<RoomComponent<I_OccupationHandler>>();
-        if (_currentState != E_RoomState.Completed || roomType != CurrentData.GetRoomType() || roomOccupation.Occupants.Count >= roomOccupation.Emplacements.Count)
+        if (_currentState != E_RoomState.Completed || roomType != CurrentData.GetRoomType() || roomOccupation == null || roomOccupation.Occupants.Count >= roomOccupation.Emplacements.Count)
         {
             return;
         }

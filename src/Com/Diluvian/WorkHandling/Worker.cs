@@ -70,7 +70,7 @@ namespace Com.Diluvian.WorkHandling
         public CharacterActor GetActor() => m_Actor;
         #endregion
         #region Unity Base Methods
-        protected override void OnValidate() { base.OnValidate(); }
+        protected override void OnValidate() { base.OnValidate(); if (!m_Actor) { m_Actor = GetComponent<CharacterActor>(); } }
         #endregion
 
         #region Override Methods of RoomComponent

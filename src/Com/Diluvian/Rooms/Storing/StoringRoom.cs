@@ -95,9 +95,12 @@ namespace Com.Diluvian.Rooms.Storing
             return m_Room.CurrentState == E_RoomState.Completed && occupant.GetValue().GetResourceType() == m_StorageType;
         }
 
+        /// <summary>
+        /// The arriving occupant is added to Occupants only after this runs, so one is added.
+        /// </summary>
         protected override void DoFillEmplacement(Emplacement<I_ResourceHandler> emplacement)
         {
-            m_UI_Stock_Current.Value = CurrentStock;
+            m_UI_Stock_Current.Value = CurrentStock + 1;
         }
         /// <summary>
         /// The leaving occupant is presumably still counted when this runs, so one is subtracted to
