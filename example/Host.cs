@@ -98,6 +98,7 @@ public static class Host
         var p = t.position;
         sb.Append(' ', depth * 2).Append(go.name).Append(go.activeSelf ? "" : " [off]")
           .Append(string.Format(CultureInfo.InvariantCulture, " ({0:0.##}, {1:0.##}, {2:0.##})", p.x, p.y, p.z));
+        if (Mathf.Abs(t.eulerAngles.z) > 0.01f && Mathf.Abs(t.eulerAngles.z - 360) > 0.01f) sb.Append(string.Format(CultureInfo.InvariantCulture, " rot={0:0.#}", t.eulerAngles.z));
         foreach (var c in go.GetComponents<Component>()) { var s = Describe(c); if (s != null) sb.Append(' ').Append(s); }
         sb.AppendLine();
         foreach (Transform child in t) Show(child, depth + 1, sb);
@@ -112,8 +113,30 @@ public static class Host
         Anima2D.SpriteMeshInstance m => $"mesh={m.spriteMesh?.name ?? "-"}",
         UnityEngine.Experimental.Rendering.Universal.Light2D light => string.Format(CultureInfo.InvariantCulture, "light={0} intensity={1:0.##}", Hex(light.color), light.intensity),
         Animator a => $"trigger={a.LastTrigger ?? "-"} state={a.CurrentState ?? "-"}",
+        UnityEngine.UI.Slider slider => string.Format(CultureInfo.InvariantCulture, "slider={0:0.##}", slider.value),
+        UnityEngine.UI.InputField input => $"field=\"{input.text}\"",
+        ParticleSystem ps => $"particles={(ps.isPlaying ? "playing" : "stopped")} emitted={ps.EmittedCount}",
+        UnityEngine.Rendering.Volume v => Profile(v),
         _ => null,
     };
+
+    static string Profile(UnityEngine.Rendering.Volume v)
+    {
+        var profile = v.profile;
+        string text = "";
+        if (profile != null && profile.TryGet(out UnityEngine.Rendering.Universal.ColorAdjustments c)) text += string.Format(CultureInfo.InvariantCulture, "saturation={0:0.##} ", c.saturation.value);
+        if (profile != null && profile.TryGet(out UnityEngine.Rendering.Universal.Bloom b)) text += string.Format(CultureInfo.InvariantCulture, "bloom={0:0.##}", b.intensity.value);
+        return text.Trim();
+    }
+
+    /// <summary>Moves the UI slider on the object of that name to a value.</summary>
+    public static void Slide(string name, float value)
+    {
+        var slider = Engine.Find(name)?.GetComponent<UnityEngine.UI.Slider>();
+        if (slider == null || !slider.gameObject.activeInHierarchy) { Console.WriteLine($"no active slider named {name}"); return; }
+        slider.value = value;
+        Engine.Step();
+    }
 
     static string Hex(Color c) => "#" + ColorUtility(c);
     static string ColorUtility(Color c) => string.Concat(new[] { c.r, c.g, c.b, c.a }.Select(v => ((int)Math.Round(Mathf.Clamp01(v) * 255)).ToString("X2")));

@@ -19,7 +19,7 @@ public static class Program
             try { Run(words); }
             catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
             {
-                Console.WriteLine("usage: wait S | key K | hold K S | point X Y | click X Y | dclick X Y | drag X1 Y1 X2 Y2 | rdrag X1 Y1 X2 Y2 | scroll V | press NAME | show [NAME] | quit");
+                Console.WriteLine("usage: wait S | key K | hold K S | point X Y | click X Y | dclick X Y | drag X1 Y1 X2 Y2 | rdrag X1 Y1 X2 Y2 | scroll V | press NAME | slide NAME V | show [NAME] | quit");
             }
         }
     }
@@ -41,6 +41,7 @@ public static class Program
             case "rdrag": Host.Drag(F(w[1]), F(w[2]), F(w[3]), F(w[4]), 1); break;
             case "scroll": Host.Scroll(F(w[1])); break;
             case "press": Host.Press(string.Join(' ', w, 1, w.Length - 1)); break;
+            case "slide": Host.Slide(w[1], F(w[2])); break;
             case "show": Console.Write(Host.Show(w.Length > 1 ? string.Join(' ', w, 1, w.Length - 1) : null)); break;
             default: throw new ArgumentException(w[0]);
         }

@@ -184,7 +184,7 @@ public static partial class Scene
 
         // The debug button that gives a resource to its dispatcher.
         var creator = New("ResourceCreator", Canvas);
-        var dispatcher = New("DebugDispatcher", creator.transform, -20, 5);
+        var dispatcher = New("DebugDispatcher", creator.transform, -15, 5);
         dispatcher.tag = "DropArea";
         Box(dispatcher, 2, 2);
         Add<ResourceDispatcher>(dispatcher);

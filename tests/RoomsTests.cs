@@ -76,7 +76,7 @@ public class RoomsTests
         Engine.Run(0.6f);
         Host.Press("DebugResourceButton");
         var item = Engine.Find("DebugDispatcher").GetComponentInChildren<ResourceItem>();
-        Host.Drag(-20, 5, x, y);
+        Host.Drag(-15, 5, x, y);
         return item;
     }
 
@@ -119,7 +119,7 @@ public class RoomsTests
         Host.Press("DebugResourceButton");
         var item = Engine.Find("DebugDispatcher").GetComponentInChildren<ResourceItem>();
         Assert.Equal("WoodItem", item.GetComponent<SpriteRenderer>().sprite.name);
-        Host.Point(-20, 5);
+        Host.Point(-15, 5);
         Input.SetMouseButton(0, true);
         Engine.Step();
         Assert.IsType<DragAndDropController>(Controller.m_CurrentController);
@@ -143,15 +143,15 @@ public class RoomsTests
         Assert.Equal("0", HudStock(E_ResourceType.Wood));
         var item = DragWood(17.5f, 2.5f); // the Hangar is still building
         Assert.Equal("DebugDispatcher", item.transform.parent.name);
-        Assert.Equal(new Vector3(-20, 5, 0), item.transform.position);
+        Assert.Equal(new Vector3(-15, 5, 0), item.transform.position);
         Engine.Run(0.6f);
-        Host.Drag(-20, 5, 22.5f, 2.5f); // the Lighthouse stores Food only
+        Host.Drag(-15, 5, 22.5f, 2.5f); // the Lighthouse stores Food only
         Assert.Equal("DebugDispatcher", item.transform.parent.name);
         Assert.Equal(0, Store(E_RoomType.Lighthouse).CurrentStock);
 
         Assert.False(Shown(Store(E_RoomType.Hangar), "StockCurrent"));
         PassDay();
-        Host.Drag(-20, 5, 17.5f, 2.5f);
+        Host.Drag(-15, 5, 17.5f, 2.5f);
         var hangar = Store(E_RoomType.Hangar);
         Assert.Same(hangar.transform, item.transform.parent.parent.parent);
         Assert.Equal(("1", "3"), (Part(hangar, "StockCurrent").GetComponent<Text>().text, Part(hangar, "StockMax").GetComponent<Text>().text));
@@ -348,14 +348,14 @@ public class RoomsTests
         }
         var dispatcher = Engine.Find("DebugDispatcher").GetComponent<ResourceDispatcher>();
         dispatcher.GiveResource(ResourcesManager.CreateResource(Scene.ResourceDatas[E_ResourceType.Food])); // as the debug button does
-        Host.Drag(-20, 5, 22.5f, 2.5f);
+        Host.Drag(-15, 5, 22.5f, 2.5f);
         Assert.Equal(("1", 1), (HudStock(E_ResourceType.Food), Store(E_RoomType.Lighthouse).CurrentStock));
         DragWood(17.5f, 2.5f);
         Assert.Equal(0, Store(E_RoomType.Hangar).CurrentStock);
 
         for (int i = 0; i < 2; i++) Room(E_RoomType.Hangar).ExecuteRoomAction();
         Engine.Run(0.6f);
-        Host.Drag(-20, 5, 17.5f, 2.5f); // the Wood item sent back
+        Host.Drag(-15, 5, 17.5f, 2.5f); // the Wood item sent back
         for (int i = 0; i < 2; i++) DragWood(17.5f, 2.5f);
         Assert.Equal(3, Store(E_RoomType.Hangar).CurrentStock); // full
         var kitchen = Room(E_RoomType.Kitchen);

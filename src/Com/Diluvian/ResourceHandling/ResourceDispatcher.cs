@@ -70,14 +70,16 @@ namespace Com.Diluvian.ResourceHandling
         }
 
         /// <summary>
-        /// The callback is cleared after invoking, so each request notifies its caller only once.
+        /// The callback is cleared before it runs, so each request notifies its caller only once and a
+        /// callback that hands over a new resource keeps that one's callback.
         /// </summary>
         public override void DoFill()
         {
             base.DoFill();
             ResourceType = E_ResourceType.None;
-            m_Callback?.Invoke();
+            Action callback = m_Callback;
             m_Callback = null;
+            callback?.Invoke();
         }
 
         public override void DoEmpty()
