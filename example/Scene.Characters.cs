@@ -35,6 +35,7 @@ using Com.Diluvian.TradeHandling;
 using Com.Diluvian.TradeHandling.Actions;
 using Com.Diluvian.TradeHandling.Behaviours;
 using Com.Diluvian.VehicleHandling;
+using Com.Diluvian.VehicleHandling.Actions;
 using Com.Diluvian.WorkHandling;
 using Com.Diluvian.WorkHandling.Actions;
 using Com.Diluvian.WorkHandling.Behaviours;
@@ -242,13 +243,18 @@ public static partial class Scene
     }
 
     /// <summary>
-    /// A raft with three seats, outside the village (the village offers hosting in the containers under it).
-    /// Nothing in the game calls its CreatePassengers: a caller activates it and fills it.
+    /// A raft with three seats, arriving at dusk from its pool: it fills its seats with passengers that stay as long
+    /// as it does, and leaves when it has no day left.
     /// </summary>
     static void LayoutVehicle(SO_ExiledPool passengers)
     {
-        var vehicle = New("Vehicle", null, 60, 0);
-        Add<ExiledActor>(vehicle, "m_Behaviours", new SO_Behaviour[0]);
+        var vehicle = Prefab("Vehicle");
+        var behaviour = Asset<SO_ExiledBehaviour>("VehicleBehaviour", "m_ArrivalActions", A(Asset<SO_CreatePassengers>("CreatePassengers")),
+            "m_LeavingActions", A(Asset<SO_Dispose>("VehicleDispose")));
+        var day = DayBehaviour("VehicleDay", A(), A(Asset<SO_PassDay>("VehiclePassDay"), Chooser<SO_TryLeave>("VehicleTryLeave", A(Asset<SO_Leave>("VehicleLeave")), A(),
+            "m_Conditions", new SO_ConditionHandler[] { Asset<SO_NoDayLeft>("VehicleNoDayLeft") })));
+        Add<ExiledActor>(vehicle, "m_Behaviours", new SO_Behaviour[] { behaviour, day });
+        Add<DayObject>(vehicle, "m_DayObjectType", E_DayObjectType.Vehicle);
         Add<ExiledObject>(vehicle, "m_ActivityType", E_EmplacementType.Hosting);
         Add<SpriteRenderer>(vehicle).sprite = Sprite("Raft");
         for (int i = 0; i < 3; i++)
@@ -259,5 +265,10 @@ public static partial class Scene
             Add<VehicleSpot>(seat, "m_OccupiedRenderer", occupied);
         }
         Add<Vehicle>(vehicle, "m_EmplacementContainer", vehicle.transform, "m_PassengerPool", passengers);
+        Pool(E_PoolEnum.Vehicle, vehicle, 1);
+        var pool = Asset<SO_ExiledPool>("VehiclePool", "m_Model", vehicle.GetComponent<PoolObject>(), "m_AvailableNames", new string[0],
+            "m_AvailableSpecies", new E_SpeciesType[0], "m_AvailableOccupations", new SO_OccupationDatas[0]);
+        WorldDayParts = WorldDayParts.Append(new WorldManager.DayPartAction { daypart = E_DayPart.Dusk,
+            actions = new SO_WorldAction[] { Asset<SO_CreateExiled>("CreateVehicle", "m_ExiledPools", new[] { pool }) } }).ToArray();
     }
 }

@@ -18,6 +18,7 @@ public enum E_PoolEnum
     FX_Storage,
     Exiled,
     Passenger,
+    Vehicle,
     Skin_Human,
     Skin_Amphibian,
     Skin_Avian,

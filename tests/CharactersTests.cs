@@ -115,7 +115,7 @@ public class CharactersTests
     [Fact]
     public void J4_AnExileIsHostedAtTheCampThenLodged()
     {
-        Play(3);
+        Play();
         var e = Exiles[0];
         Assert.Equal(Pos("CampSpot1"), e.transform.position);
         Assert.True(Shown("Fire"));
@@ -405,20 +405,18 @@ public class CharactersTests
     }
 
     [Fact]
-    public void J22_AVehicleFillsItsSeats()
+    public void J22_AVehicleArrivingAtDusk_FillsItsSeats_WithPassengersStayingAsLongAsIt()
     {
         Play();
-        var vehicle = Engine.Find("Vehicle");
-        vehicle.GetComponent<ExiledObject>().GetValue().SetStayingDays(4);
-        vehicle.GetComponent<ExiledActor>().ActivateComponents(true);
-        vehicle.GetComponent<Vehicle>().CreatePassengers();
-        var seats = new[] { "Seat1", "Seat2", "Seat3" };
-        Assert.All(seats, s => Assert.True(Occupied(s)));
-        var passengers = vehicle.GetComponent<Vehicle>().Occupants.Select(o => o.GetComponent<CharacterActor>()).ToArray();
+        for (int i = 0; i < 4; i++) NextPart(); // Dusk
+        var vehicle = Engine.Find("Characters").GetComponentInChildren<Vehicle>();
+        var days = vehicle.GetComponent<ExiledObject>().GetValue().GetStayingDays();
+        Assert.All(new[] { "Seat1", "Seat2", "Seat3" }, s => Assert.True(Occupied(Part<Transform>(vehicle, s))));
+        var passengers = vehicle.Occupants.Select(o => o.GetComponent<CharacterActor>()).ToArray();
         Assert.Equal(3, passengers.Length);
-        Assert.All(passengers, p => Assert.Equal(4, p.GetComponent<ExiledCharacter>().GetValue().GetStayingDays()));
+        Assert.All(passengers, p => Assert.Equal(days, p.GetComponent<ExiledCharacter>().GetValue().GetStayingDays()));
         NextPart(); // they take their seats
-        Assert.Equal(seats.Select(Pos), passengers.Select(p => p.transform.position));
+        Assert.Equal(new[] { "Seat1", "Seat2", "Seat3" }.Select(s => Part<Transform>(vehicle, s).position), passengers.Select(p => p.transform.position));
         Assert.All(passengers, p => Assert.Equal("Sit", Skin(p).Animator.LastTrigger));
     }
 

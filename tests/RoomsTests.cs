@@ -17,6 +17,7 @@ public class RoomsTests
     {
         Scene.Load();
         Engine.ThrowExceptions = true;
+        Random.InitState(1);
         Engine.Step();
         Engine.Step(); // the starting rooms come one frame after the start
     }

@@ -16,6 +16,7 @@ public class WorldTests
     {
         Scene.Load();
         Engine.ThrowExceptions = true;
+        Random.InitState(1);
         Engine.Step();
         Engine.Step(); // the starting rooms come one frame after the start
     }

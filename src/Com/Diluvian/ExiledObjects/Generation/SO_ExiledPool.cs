@@ -30,9 +30,6 @@ namespace Com.Diluvian.ExiledObjects.Generation
             // Occupation and species are drawn independently, so any pairing can occur; an empty
             // array here throws on indexing.
             character.SetData(m_AvailableOccupations[Range(0, m_AvailableOccupations.Length)], m_AvailableSpecies[Range(0, m_AvailableSpecies.Length)]);
-
-            character.ActivateComponents(true);
-            character.ActivateBehaviors(true);
         }
 
         protected override void Initialize(ExiledObject @yield)
@@ -44,6 +41,9 @@ namespace Com.Diluvian.ExiledObjects.Generation
             // Only character actors get a name, occupation and species; other actors keep just the
             // staying days.
             if (@yield.GetActor() is CharacterActor) InitializeCharacter((CharacterActor)@yield.GetActor(), @yield.GetValue().GetStayingDays());
+
+            @yield.GetActor().ActivateComponents(true);
+            @yield.GetActor().ActivateBehaviors(true);
         }
         #endregion
     }
