@@ -24,6 +24,7 @@ public static partial class Scene
 {
     static GameManager s_GameManager;
     static GlobalDatasManager s_GlobalDatas;
+    static ConstructionManager s_Construction;
     static OtherEffectsManager s_OtherEffects;
     public static Transform Canvas, Characters;
 
@@ -39,8 +40,8 @@ public static partial class Scene
         SetEntries(s_GlobalDatas, "m_SurvivalIcons", new object[] { "key", E_SurvivalWayType.Village, "sprite", Sprite("VillageIcon") });
         SetEntries(s_GlobalDatas, "m_DayCycleSprites", System.Enum.GetValues(typeof(E_DayPart)).Cast<E_DayPart>().Select(p => new object[] { "key", p, "sprite", Sprite(p.ToString()) }).ToArray());
         SetEntries(s_GlobalDatas, "m_EmoteSprites", System.Enum.GetValues(typeof(E_Emote)).Cast<E_Emote>().Select(e => new object[] { "key", e, "sprite", Sprite(e + "Emote") }).ToArray());
-        var construction = Add<ConstructionManager>(New("ConstructionManager"));
-        SetEntries(construction, "m_SurvivalWayLogos", new object[] { "survivalWay", E_SurvivalWayType.Village, "logo", Sprite("VillageLogo") });
+        s_Construction = Add<ConstructionManager>(New("ConstructionManager"));
+        SetEntries(s_Construction, "m_SurvivalWayLogos", new object[] { "survivalWay", E_SurvivalWayType.Village, "logo", Sprite("VillageLogo") });
         var effects = New("EffectManager");
         s_OtherEffects = Add<OtherEffectsManager>(effects, "m_BloomPeak", 5f, "m_BloomDuration", 0.5f);
         Add<EffectManager>(effects, "m_OtherEffectsManager", s_OtherEffects);
@@ -176,9 +177,10 @@ public static partial class Scene
         // Construction mode's UI, with a build button.
         var buildUI = New("BuildUI", Canvas);
         var buildButton = New("BuildButton", buildUI.transform);
-        Add<BuildButton>(buildButton, "m_SurvivalWay", Add<Image>(New("BuildSurvivalWay", buildButton.transform)),
+        var buildButtonComponent = Add<BuildButton>(buildButton, "m_SurvivalWay", Add<Image>(New("BuildSurvivalWay", buildButton.transform)),
             "m_Building", Add<Image>(New("BuildPicture", buildButton.transform)), "m_BuildingName", Add<TMPro.TextMeshProUGUI>(New("BuildName", buildButton.transform)));
         buildUI.SetActive(false);
+        Set(s_Construction, "m_BuildButton", buildButtonComponent);
         Add<UIManager>(New("UIManager", Canvas), "m_buildUI", buildUI);
         Add<GUIHider>(New("GUIHider", Canvas), "m_ObjectsToHide", new[] { hudObject, dayObject });
 

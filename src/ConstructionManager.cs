@@ -29,6 +29,8 @@ public class ConstructionManager : MonoBehaviour
     private static ConstructionManager _instance = null;
 
     [SerializeField] private SurvivalWayLogo[] m_SurvivalWayLogos = null;
+    [Tooltip("The build UI's button, showing the room of the pending construction")]
+    [SerializeField] private BuildButton m_BuildButton = null;
 
     private I_RoomHandler m_PendingRoom;
     private Action<Room> m_PendingCallback;
@@ -69,6 +71,7 @@ public class ConstructionManager : MonoBehaviour
     {
         _instance.m_PendingRoom = room;
         _instance.m_PendingCallback = callback;
+        _instance.m_BuildButton.RoomData = room;
         PlayerController.Instance.LaunchBuildController();
     }
     #endregion

@@ -288,17 +288,16 @@ public class WorldTests
         Assert.True(Find("HUD").activeSelf && Find("DayUI").activeSelf);
 
         Assert.False(Find("BuildUI").activeSelf);
-        Host.Press("Build"); // on the arriving exile's card
+        Host.Press("Previous"); // on the arriving exile's card: its species' room
+        Host.Press("Build");
         Assert.True(Find("BuildUI").activeSelf);
-        Host.Key(KeyCode.Escape);
-        Assert.False(Find("BuildUI").activeSelf);
-        Assert.IsType<ClassicController>(Controller.m_CurrentController);
-
-        var data = Scene.RoomDatas[E_RoomType.Lodgment];
-        Find("BuildButton").GetComponent<BuildButton>().RoomData = data;
+        var data = Scene.RoomDatas[E_RoomType.Lodgment]; // the build button shows the pending room
         Assert.Equal("VillageLogo", Find("BuildSurvivalWay").GetComponent<Image>().sprite.name);
         Assert.Same(data.GetUISprite(), Find("BuildPicture").GetComponent<Image>().sprite);
         Assert.Equal(data.GetName(), Find("BuildName").GetComponent<TMPro.TextMeshProUGUI>().text);
+        Host.Key(KeyCode.Escape);
+        Assert.False(Find("BuildUI").activeSelf);
+        Assert.IsType<ClassicController>(Controller.m_CurrentController);
 
         var dispatcher = Find("DebugDispatcher").GetComponent<ResourceDispatcher>();
         Assert.Null(dispatcher.Occupant);
