@@ -238,7 +238,7 @@ public class PoolTests
     }
 
     [Fact]
-    public void Pool_HandsOutItsObjects_GrowsWhenEmpty_AndTakesThemBack()
+    public void J29_Pool_HandsOutItsObjects_GrowsWhenEmpty_AndTakesThemBack()
     {
         Engine.Reset(); Engine.ThrowExceptions = true;
         var pool = Pool(Item, 1);
@@ -298,7 +298,7 @@ public class PoolTests
     static PoolObject Fx(Component c) => c.GetComponentInChildren<PoolObject>();
 
     [Fact]
-    public void Draggable_ShowsHoverFxFromThePool_DragsOnClick_AndReturnsToNormalModeAfter()
+    public void J28_Draggable_ShowsHoverFxFromThePool_DragsOnClick_AndReturnsToNormalModeAfter()
     {
         Engine.Reset(); Engine.ThrowExceptions = true;
         var classic = Make<Controller>();

@@ -42,7 +42,7 @@ public class EmplacementTests
     static Color Tint(Component c) => c.GetComponent<SpriteRenderer>().color;
 
     [Fact]
-    public void ExampleManager_OccupantEntersFirstFreeSlotOfContainer_AndExitsHome()
+    public void J24_ExampleManager_OccupantEntersFirstFreeSlotOfContainer_AndExitsHome()
     {
         Engine.Reset(); Engine.ThrowExceptions = true;
         var box = Box(Color.red, 2);
@@ -169,7 +169,7 @@ public class ActionHandlingTests
     }
 
     [Fact]
-    public void SetBehaviour_SwapsTheClonedBehaviourOfItsComponent_BetweenExitAndEnterActions()
+    public void J25_SetBehaviour_SwapsTheClonedBehaviourOfItsComponent_BetweenExitAndEnterActions()
     {
         Engine.Reset(); Engine.ThrowExceptions = true;
         var walk = Beh("Walk");
@@ -250,7 +250,7 @@ public class StateMachineTests
     }
 
     [Fact]
-    public void StateMachine_TicksOnlyItsCurrentState_AndCallsBackWhenItExits()
+    public void J26_StateMachine_TicksOnlyItsCurrentState_AndCallsBackWhenItExits()
     {
         Engine.Reset(); Engine.ThrowExceptions = true;
         var log = new List<string>();
@@ -315,7 +315,7 @@ public class DictAsset : ScriptableObject
 public class SerializableDictionaryTests
 {
     [Fact]
-    public void Dictionaries_SurviveACopyThroughSerialization()
+    public void J27_Dictionaries_SurviveACopyThroughSerialization()
     {
         Engine.Reset(); Engine.ThrowExceptions = true;
         var asset = SO<DictAsset>();
