@@ -6,11 +6,9 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        [SerializeField] float m_FieldOfView = 60f, m_NearClipPlane = 0.3f, m_FarClipPlane = 1000f;
+        [SerializeField] float m_FieldOfView = 60f, m_NearClipPlane = 0.3f;
         public float fieldOfView { get => m_FieldOfView; set => m_FieldOfView = value; }
         public float nearClipPlane { get => m_NearClipPlane; set => m_NearClipPlane = value; }
-        public float farClipPlane { get => m_FarClipPlane; set => m_FarClipPlane = value; }
-        public bool orthographic => false;
         public float aspect => (float)Screen.width / Screen.height;
 
         public static Camera main

@@ -43,7 +43,6 @@ namespace UnityEngine
             finally { ThrowExceptions = wasThrowing; }
             allObjects = new List<Object>(); gameObjects = new List<GameObject>(); components = new List<Component>();
             pendingAssets = new List<ScriptableObject>(); coroutines = new List<Coroutine>(); destroyQueue = new List<(Object, double)>();
-            Resources.registry.Clear();
             frame = 0;
             Input.ResetAll();
             Physics2D.ResetAll();

@@ -25,9 +25,8 @@ namespace UnityEngine
 
     public static class Resources
     {
-        internal static readonly Dictionary<string, Object> registry = new Dictionary<string, Object>();
-        public static void Register(string path, Object asset) => registry[path] = asset;
-        public static T Load<T>(string path) where T : Object => registry.TryGetValue(path, out var o) ? o as T : null;
+        // The game ships no Resources folder: nothing is found.
+        public static T Load<T>(string path) where T : Object => null;
     }
 
     public static class Application

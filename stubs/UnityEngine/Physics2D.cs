@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         [SerializeField] RigidbodyType2D m_BodyType = RigidbodyType2D.Dynamic;
         public RigidbodyType2D bodyType { get => m_BodyType; set => m_BodyType = value; }
-        public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
     }
 
     public class Collider2D : Behaviour

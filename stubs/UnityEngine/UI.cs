@@ -28,11 +28,9 @@ namespace UnityEngine.Events
         // Host side: wires target.methodName as the Inspector does.
         public void AddPersistentListener(Object target, string methodName)
             => (m_PersistentCalls ??= new List<PersistentCall>()).Add(new PersistentCall { target = target, methodName = methodName });
-        public int GetPersistentEventCount() => m_PersistentCalls?.Count ?? 0;
 
         protected void AddCall(Delegate call) { if (call != null) (m_Calls ??= new List<Delegate>()).Add(call); }
         protected void RemoveCall(Delegate call) => m_Calls?.RemoveAll(c => c.Equals(call));
-        public void RemoveAllListeners() => m_Calls?.Clear();
 
         // Persistent calls first, then runtime listeners, as Unity; listeners added during the call wait for the next one.
         protected void InvokeAll(object[] args, Action<Delegate> run)
