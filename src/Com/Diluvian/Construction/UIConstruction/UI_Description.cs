@@ -137,7 +137,7 @@ namespace Com.Diluvian.Construction.UIConstruction
             public Sprite                       sprite;
         }
         /// <summary>
-        /// An action other than NONE that is missing here throws KeyNotFoundException in
+        /// An action other than None that is missing here throws KeyNotFoundException in
         /// DisplayCharacterPage.
         /// </summary>
         private static Dictionary<CharacterActor.E_ActionType, Sprite> m_Activities = null;
@@ -351,7 +351,7 @@ namespace Com.Diluvian.Construction.UIConstruction
                 m_BookRenderer.Position = m_OverPos.position;
                 ClearBook();
                 // Room and activity icons are shown only when the character has a room or a
-                // non-NONE action.
+                // non-None action.
                 m_Character_CurrentRoom.Show = m_Character_CurrentActivity.Show = false;
                 m_Page_Character.Show = true;
 
