@@ -33,18 +33,18 @@ public static partial class Scene
     /// <summary>The scene singletons, first in the scene so they wake before the rest.</summary>
     static void LayoutManagers()
     {
-        s_GameManager = Add<GameManager>(New("GameManager"), "m_Tags", Tags);
+        s_GameManager = Add<GameManager>(New("GameManager"), "m_tags", Tags);
         s_GlobalDatas = Add<GlobalDatasManager>(New("GlobalDatasManager"));
-        SetEntries(s_GlobalDatas, "m_ResourceSprites", s_Resources.Select(r => new object[] { "key", r, "sprite", Sprite(r.ToString()) })
+        SetEntries(s_GlobalDatas, "m_resourceSprites", s_Resources.Select(r => new object[] { "key", r, "sprite", Sprite(r.ToString()) })
             .Append(new object[] { "key", E_ResourceType.None, "sprite", null }).ToArray());
-        SetEntries(s_GlobalDatas, "m_SurvivalIcons", new object[] { "key", E_SurvivalWayType.Village, "sprite", Sprite("VillageIcon") });
-        SetEntries(s_GlobalDatas, "m_DayCycleSprites", System.Enum.GetValues(typeof(E_DayPart)).Cast<E_DayPart>().Select(p => new object[] { "key", p, "sprite", Sprite(p.ToString()) }).ToArray());
-        SetEntries(s_GlobalDatas, "m_EmoteSprites", System.Enum.GetValues(typeof(E_Emote)).Cast<E_Emote>().Select(e => new object[] { "key", e, "sprite", Sprite(e + "Emote") }).ToArray());
+        SetEntries(s_GlobalDatas, "m_survivalIcons", new object[] { "key", E_SurvivalWayType.Village, "sprite", Sprite("VillageIcon") });
+        SetEntries(s_GlobalDatas, "m_dayCycleSprites", System.Enum.GetValues(typeof(E_DayPart)).Cast<E_DayPart>().Select(p => new object[] { "key", p, "sprite", Sprite(p.ToString()) }).ToArray());
+        SetEntries(s_GlobalDatas, "m_emoteSprites", System.Enum.GetValues(typeof(E_Emote)).Cast<E_Emote>().Select(e => new object[] { "key", e, "sprite", Sprite(e + "Emote") }).ToArray());
         s_Construction = Add<ConstructionManager>(New("ConstructionManager"));
-        SetEntries(s_Construction, "m_SurvivalWayLogos", new object[] { "survivalWay", E_SurvivalWayType.Village, "logo", Sprite("VillageLogo") });
+        SetEntries(s_Construction, "m_survivalWayLogos", new object[] { "survivalWay", E_SurvivalWayType.Village, "logo", Sprite("VillageLogo") });
         var effects = New("EffectManager");
-        s_OtherEffects = Add<OtherEffectsManager>(effects, "m_BloomPeak", 5f, "m_BloomDuration", 0.5f);
-        Add<EffectManager>(effects, "m_OtherEffectsManager", s_OtherEffects);
+        s_OtherEffects = Add<OtherEffectsManager>(effects, "m_bloomPeak", 5f, "m_bloomDuration", 0.5f);
+        Add<EffectManager>(effects, "m_otherEffectsManager", s_OtherEffects);
         Add<Grid>(New("Grid"), "m_size", new Vector3(10, 6, 1));
         var rooms = Add<RoomManager>(New("RoomManager"), "m_sizeX", 10, "m_sizeY", 6,
             "m_scrapsVisuals", new List<Sprite> { Sprite("Scrap1"), Sprite("Scrap2") });
@@ -101,11 +101,11 @@ public static partial class Scene
         var field = Add<InputField>(New("SpeedField", speedPanel.transform));
         Add<ScrollSpeedManager>(speedPanel, "m_Camera", mainCamera, "m_Slider", slider, "m_Text", field);
         speedPanel.SetActive(false);
-        Set(s_GameManager, "m_MainCamera", mainCamera);
-        SetEntries(s_GameManager, "m_SpeciesSkins", SpeciesSkins.Select(s => new object[] { "species", s.species, "pool", s.pool }).ToArray());
-        SetEntries(s_GameManager, "m_StartingRooms", StartingRooms.Select(r => new object[] { "roomType", r.room, "cell", r.cell }).ToArray());
-        SetEntries(s_GlobalDatas, "m_Rooms", RoomDatas.Select(r => new object[] { "datas", r.Value, "pool", System.Enum.Parse<E_PoolEnum>("Room_" + r.Key) }).ToArray());
-        Set(s_OtherEffects, "m_Volume", Volume);
+        Set(s_GameManager, "m_mainCamera", mainCamera);
+        SetEntries(s_GameManager, "m_speciesSkins", SpeciesSkins.Select(s => new object[] { "species", s.species, "pool", s.pool }).ToArray());
+        SetEntries(s_GameManager, "m_startingRooms", StartingRooms.Select(r => new object[] { "roomType", r.room, "cell", r.cell }).ToArray());
+        SetEntries(s_GlobalDatas, "m_rooms", RoomDatas.Select(r => new object[] { "datas", r.Value, "pool", System.Enum.Parse<E_PoolEnum>("Room_" + r.Key) }).ToArray());
+        Set(s_OtherEffects, "m_volume", Volume);
 
         // Pointer: the player controller and its four modes.
         var pointer = New("PlayerController");
@@ -180,7 +180,7 @@ public static partial class Scene
         var buildButtonComponent = Add<BuildButton>(buildButton, "m_SurvivalWay", Add<Image>(New("BuildSurvivalWay", buildButton.transform)),
             "m_Building", Add<Image>(New("BuildPicture", buildButton.transform)), "m_BuildingName", Add<TMPro.TextMeshProUGUI>(New("BuildName", buildButton.transform)));
         buildUI.SetActive(false);
-        Set(s_Construction, "m_BuildButton", buildButtonComponent);
+        Set(s_Construction, "m_buildButton", buildButtonComponent);
         Add<UIManager>(New("UIManager", Canvas), "m_buildUI", buildUI);
         Add<GUIHider>(New("GUIHider", Canvas), "m_ObjectsToHide", new[] { hudObject, dayObject });
 

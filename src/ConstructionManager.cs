@@ -28,15 +28,15 @@ public class ConstructionManager : MonoBehaviour
     #region Fields
     private static ConstructionManager _instance = null;
 
-    [SerializeField] private SurvivalWayLogo[] m_SurvivalWayLogos = null;
+    [SerializeField] private SurvivalWayLogo[] m_survivalWayLogos = null;
     [Tooltip("The build UI's button, showing the room of the pending construction")]
-    [SerializeField] private BuildButton m_BuildButton = null;
+    [SerializeField] private BuildButton m_buildButton = null;
 
-    private I_RoomHandler m_PendingRoom;
-    private Action<Room> m_PendingCallback;
+    private I_RoomHandler m_pendingRoom;
+    private Action<Room> m_pendingCallback;
     #endregion
 
-    public static Sprite GetLogoSurvivalWay(E_SurvivalWayType survivalWay) => Array.Find(_instance.m_SurvivalWayLogos, logo => logo.survivalWay == survivalWay).logo;
+    public static Sprite GetLogoSurvivalWay(E_SurvivalWayType survivalWay) => Array.Find(_instance.m_survivalWayLogos, logo => logo.survivalWay == survivalWay).logo;
 
     #region Launches
     /// <summary>
@@ -69,9 +69,9 @@ public class ConstructionManager : MonoBehaviour
 
     private static void Launch(I_RoomHandler room, Action<Room> callback)
     {
-        _instance.m_PendingRoom = room;
-        _instance.m_PendingCallback = callback;
-        _instance.m_BuildButton.RoomData = room;
+        _instance.m_pendingRoom = room;
+        _instance.m_pendingCallback = callback;
+        _instance.m_buildButton.RoomData = room;
         PlayerController.Instance.LaunchBuildController();
     }
     #endregion
@@ -80,7 +80,7 @@ public class ConstructionManager : MonoBehaviour
     /// <summary>
     /// An anchor was clicked: the pending room type is created at its cell.
     /// </summary>
-    public static void AddRoom(Vector3 position) => EndConstruction(RoomManager.CreateRoom(_instance.m_PendingRoom.GetRoomType(), position));
+    public static void AddRoom(Vector3 position) => EndConstruction(RoomManager.CreateRoom(_instance.m_pendingRoom.GetRoomType(), position));
 
     public static void UpgradeRoom(Room room)
     {
@@ -101,9 +101,9 @@ public class ConstructionManager : MonoBehaviour
     /// </summary>
     private static void EndConstruction(Room room)
     {
-        Action<Room> callback = _instance.m_PendingCallback;
-        _instance.m_PendingRoom = null;
-        _instance.m_PendingCallback = null;
+        Action<Room> callback = _instance.m_pendingCallback;
+        _instance.m_pendingRoom = null;
+        _instance.m_pendingCallback = null;
         OnClickButtonRoomAction?.Invoke();
         PlayerController.Instance.LaunchClassicController();
         callback?.Invoke(room);
@@ -111,8 +111,8 @@ public class ConstructionManager : MonoBehaviour
 
     private void CancelConstruction()
     {
-        m_PendingRoom = null;
-        m_PendingCallback = null;
+        m_pendingRoom = null;
+        m_pendingCallback = null;
         OnCancelConstruction?.Invoke();
         PlayerController.Instance.LaunchClassicController();
     }
@@ -131,7 +131,7 @@ public class ConstructionManager : MonoBehaviour
 
     private void Update()
     {
-        if (m_PendingCallback != null && Input.GetKeyDown(KeyCode.Escape))
+        if (m_pendingCallback != null && Input.GetKeyDown(KeyCode.Escape))
         {
             CancelConstruction();
         }

@@ -8,8 +8,8 @@ public class EffectManager : MonoBehaviour
     private static EffectManager _instance = null;
     public static EffectManager Instance => _instance;
 
-    [SerializeField] private OtherEffectsManager m_OtherEffectsManager = null;
-    public OtherEffectsManager OtherEffectsManager => m_OtherEffectsManager;
+    [SerializeField] private OtherEffectsManager m_otherEffectsManager = null;
+    public OtherEffectsManager OtherEffectsManager => m_otherEffectsManager;
 
     private void Awake()
     {

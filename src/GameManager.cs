@@ -26,14 +26,14 @@ public class GameManager : MonoBehaviour
     private static GameManager _instance = null;
     public static GameManager Instance => _instance;
 
-    [SerializeField] private MainCamera m_MainCamera = null;
+    [SerializeField] private MainCamera m_mainCamera = null;
     [Tooltip("Stacking order of the pointer's raycast: a later tag is higher")]
-    [SerializeField] private string[] m_Tags = null;
-    [SerializeField] private SpeciesSkin[] m_SpeciesSkins = null;
-    [SerializeField] private StartingRoom[] m_StartingRooms = null;
+    [SerializeField] private string[] m_tags = null;
+    [SerializeField] private SpeciesSkin[] m_speciesSkins = null;
+    [SerializeField] private StartingRoom[] m_startingRooms = null;
 
-    public MainCamera MainCamera => m_MainCamera;
-    public string[] Tags => m_Tags;
+    public MainCamera MainCamera => m_mainCamera;
+    public string[] Tags => m_tags;
     #endregion
 
     /// <summary>
@@ -42,7 +42,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public static CharacterSkinner CreateSpeciesRenderer(E_SpeciesType species, Transform parent)
     {
-        E_PoolEnum pool = Array.Find(_instance.m_SpeciesSkins, skin => skin.species == species).pool;
+        E_PoolEnum pool = Array.Find(_instance.m_speciesSkins, skin => skin.species == species).pool;
         return PoolManager.Instance.ReuseObject(pool, parent.position, Quaternion.identity, null, parent).GetComponent<CharacterSkinner>();
     }
 
@@ -53,7 +53,7 @@ public class GameManager : MonoBehaviour
     private IEnumerator PlaceStartingRooms()
     {
         yield return null;
-        foreach (StartingRoom room in m_StartingRooms)
+        foreach (StartingRoom room in m_startingRooms)
         {
             RoomManager.CreateRoom(room.roomType, Grid.Instance.GetPositionCellByIndex(room.cell.x, room.cell.y));
         }

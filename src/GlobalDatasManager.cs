@@ -12,7 +12,7 @@ using UnityEngine;
 /// </summary>
 public class GlobalDatasManager : MonoBehaviour
 {
-    public const string m_DatasFile = "GlobalDatas.json";
+    public const string m_datasFile = "GlobalDatas.json";
 
     [Serializable]
     private struct EnumSprite<T>
@@ -31,30 +31,30 @@ public class GlobalDatasManager : MonoBehaviour
     #region Fields
     private static GlobalDatasManager _instance = null;
 
-    [SerializeField] private EnumSprite<E_ResourceType>[] m_ResourceSprites = null;
-    [SerializeField] private EnumSprite<E_SurvivalWayType>[] m_SurvivalIcons = null;
-    [SerializeField] private EnumSprite<E_DayPart>[] m_DayCycleSprites = null;
-    [SerializeField] private EnumSprite<E_Emote>[] m_EmoteSprites = null;
-    [SerializeField] private RoomPool[] m_Rooms = null;
+    [SerializeField] private EnumSprite<E_ResourceType>[] m_resourceSprites = null;
+    [SerializeField] private EnumSprite<E_SurvivalWayType>[] m_survivalIcons = null;
+    [SerializeField] private EnumSprite<E_DayPart>[] m_dayCycleSprites = null;
+    [SerializeField] private EnumSprite<E_Emote>[] m_emoteSprites = null;
+    [SerializeField] private RoomPool[] m_rooms = null;
 
-    private Dictionary<E_ResourceType, Sprite> m_ResourceSpritesByType;
-    private Dictionary<E_SurvivalWayType, Sprite> m_SurvivalIconsByType;
-    private Dictionary<E_DayPart, Sprite> m_DayCycleSpritesByPart;
-    private Dictionary<E_Emote, Sprite> m_EmoteSpritesByEmote;
-    private Dictionary<E_RoomType, RoomPool> m_RoomsByType;
-    private Dictionary<E_SpeciesType, E_SurvivalWayType> m_SurvivalWayBySpecies;
-    private Dictionary<E_SurvivalWayType, E_RoomType> m_RoomBySurvivalWay;
+    private Dictionary<E_ResourceType, Sprite> m_resourceSpritesByType;
+    private Dictionary<E_SurvivalWayType, Sprite> m_survivalIconsByType;
+    private Dictionary<E_DayPart, Sprite> m_dayCycleSpritesByPart;
+    private Dictionary<E_Emote, Sprite> m_emoteSpritesByEmote;
+    private Dictionary<E_RoomType, RoomPool> m_roomsByType;
+    private Dictionary<E_SpeciesType, E_SurvivalWayType> m_survivalWayBySpecies;
+    private Dictionary<E_SurvivalWayType, E_RoomType> m_roomBySurvivalWay;
     #endregion
 
     #region Getters
-    public static Sprite GetGeneralResourceSprite(E_ResourceType resourceType) => _instance.m_ResourceSpritesByType[resourceType];
-    public static Sprite GetSurvivalIcon(E_SurvivalWayType survivalWay) => _instance.m_SurvivalIconsByType[survivalWay];
-    public static Sprite GetDayCycleSprite(E_DayPart dayPart) => _instance.m_DayCycleSpritesByPart[dayPart];
-    public static Sprite GetEmoteSprite(E_Emote emote) => _instance.m_EmoteSpritesByEmote[emote];
-    public static SO_RoomDatas GetRoomDatas(E_RoomType roomType) => _instance.m_RoomsByType[roomType].datas;
-    public static E_PoolEnum GetRoomPoolObjectType(E_RoomType roomType) => _instance.m_RoomsByType[roomType].pool;
-    public static E_SurvivalWayType GetSurvivalWaySpecies(E_SpeciesType species) => _instance.m_SurvivalWayBySpecies[species];
-    public static I_RoomHandler GetSurvivalWayRoomAffectedBySpeciesType(E_SpeciesType species) => GetRoomDatas(_instance.m_RoomBySurvivalWay[GetSurvivalWaySpecies(species)]);
+    public static Sprite GetGeneralResourceSprite(E_ResourceType resourceType) => _instance.m_resourceSpritesByType[resourceType];
+    public static Sprite GetSurvivalIcon(E_SurvivalWayType survivalWay) => _instance.m_survivalIconsByType[survivalWay];
+    public static Sprite GetDayCycleSprite(E_DayPart dayPart) => _instance.m_dayCycleSpritesByPart[dayPart];
+    public static Sprite GetEmoteSprite(E_Emote emote) => _instance.m_emoteSpritesByEmote[emote];
+    public static SO_RoomDatas GetRoomDatas(E_RoomType roomType) => _instance.m_roomsByType[roomType].datas;
+    public static E_PoolEnum GetRoomPoolObjectType(E_RoomType roomType) => _instance.m_roomsByType[roomType].pool;
+    public static E_SurvivalWayType GetSurvivalWaySpecies(E_SpeciesType species) => _instance.m_survivalWayBySpecies[species];
+    public static I_RoomHandler GetSurvivalWayRoomAffectedBySpeciesType(E_SpeciesType species) => GetRoomDatas(_instance.m_roomBySurvivalWay[GetSurvivalWaySpecies(species)]);
     #endregion
 
     /// <summary>
@@ -80,26 +80,26 @@ public class GlobalDatasManager : MonoBehaviour
         }
         _instance = this;
 
-        m_ResourceSpritesByType = ToDictionary(m_ResourceSprites);
-        m_SurvivalIconsByType = ToDictionary(m_SurvivalIcons);
-        m_DayCycleSpritesByPart = ToDictionary(m_DayCycleSprites);
-        m_EmoteSpritesByEmote = ToDictionary(m_EmoteSprites);
-        m_RoomsByType = new Dictionary<E_RoomType, RoomPool>();
-        foreach (RoomPool room in m_Rooms)
+        m_resourceSpritesByType = ToDictionary(m_resourceSprites);
+        m_survivalIconsByType = ToDictionary(m_survivalIcons);
+        m_dayCycleSpritesByPart = ToDictionary(m_dayCycleSprites);
+        m_emoteSpritesByEmote = ToDictionary(m_emoteSprites);
+        m_roomsByType = new Dictionary<E_RoomType, RoomPool>();
+        foreach (RoomPool room in m_rooms)
         {
-            m_RoomsByType[room.datas.GetRoomType()] = room;
+            m_roomsByType[room.datas.GetRoomType()] = room;
         }
 
-        GlobalDatasBuffer datas = JsonUtility.FromJson<GlobalDatasBuffer>(File.ReadAllText(Path.Combine(Application.streamingAssetsPath, m_DatasFile)));
-        m_SurvivalWayBySpecies = new Dictionary<E_SpeciesType, E_SurvivalWayType>();
+        GlobalDatasBuffer datas = JsonUtility.FromJson<GlobalDatasBuffer>(File.ReadAllText(Path.Combine(Application.streamingAssetsPath, m_datasFile)));
+        m_survivalWayBySpecies = new Dictionary<E_SpeciesType, E_SurvivalWayType>();
         foreach (SpeciesDatasBuffer species in datas.SpeciesDatas)
         {
-            m_SurvivalWayBySpecies[Enum.Parse<E_SpeciesType>(species.Species)] = Enum.Parse<E_SurvivalWayType>(species.SurvivalWay);
+            m_survivalWayBySpecies[Enum.Parse<E_SpeciesType>(species.Species)] = Enum.Parse<E_SurvivalWayType>(species.SurvivalWay);
         }
-        m_RoomBySurvivalWay = new Dictionary<E_SurvivalWayType, E_RoomType>();
+        m_roomBySurvivalWay = new Dictionary<E_SurvivalWayType, E_RoomType>();
         foreach (SurvivalWayDatasBuffer survivalWay in datas.SurvivalWayDatas)
         {
-            m_RoomBySurvivalWay[Enum.Parse<E_SurvivalWayType>(survivalWay.SurvivalWay)] = Enum.Parse<E_RoomType>(survivalWay.RoomAffected);
+            m_roomBySurvivalWay[Enum.Parse<E_SurvivalWayType>(survivalWay.SurvivalWay)] = Enum.Parse<E_RoomType>(survivalWay.RoomAffected);
         }
     }
 

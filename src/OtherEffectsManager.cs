@@ -8,12 +8,12 @@ using UnityEngine.Rendering.Universal;
 /// </summary>
 public class OtherEffectsManager : MonoBehaviour
 {
-    [SerializeField] private Volume m_Volume = null;
-    [SerializeField] private float m_BloomPeak = 5f;
-    [SerializeField] private float m_BloomDuration = 0.5f;
+    [SerializeField] private Volume m_volume = null;
+    [SerializeField] private float m_bloomPeak = 5f;
+    [SerializeField] private float m_bloomDuration = 0.5f;
 
-    private Coroutine m_BloomRoutine;
-    private float m_BloomBase;
+    private Coroutine m_bloomRoutine;
+    private float m_bloomBase;
 
     /// <summary>
     /// The bloom flashes up to its peak and fades back to its value before the first flash; a new
@@ -21,28 +21,28 @@ public class OtherEffectsManager : MonoBehaviour
     /// </summary>
     public void BloomFader()
     {
-        if (!m_Volume.profile.TryGet(out Bloom bloom))
+        if (!m_volume.profile.TryGet(out Bloom bloom))
             return;
 
-        if (m_BloomRoutine != null)
+        if (m_bloomRoutine != null)
         {
-            StopCoroutine(m_BloomRoutine);
+            StopCoroutine(m_bloomRoutine);
         }
         else
         {
-            m_BloomBase = bloom.intensity.value;
+            m_bloomBase = bloom.intensity.value;
         }
-        m_BloomRoutine = StartCoroutine(FadeBloom(bloom));
+        m_bloomRoutine = StartCoroutine(FadeBloom(bloom));
     }
 
     private IEnumerator FadeBloom(Bloom bloom)
     {
-        for (float elapsed = 0; elapsed < m_BloomDuration; elapsed += Time.deltaTime)
+        for (float elapsed = 0; elapsed < m_bloomDuration; elapsed += Time.deltaTime)
         {
-            bloom.intensity.value = Mathf.Lerp(m_BloomPeak, m_BloomBase, elapsed / m_BloomDuration);
+            bloom.intensity.value = Mathf.Lerp(m_bloomPeak, m_bloomBase, elapsed / m_bloomDuration);
             yield return null;
         }
-        bloom.intensity.value = m_BloomBase;
-        m_BloomRoutine = null;
+        bloom.intensity.value = m_bloomBase;
+        m_bloomRoutine = null;
     }
 }
