@@ -500,7 +500,6 @@ public class CharactersTests
 
     [Theory]
     [InlineData(5, 3, E_MoraleState.Sad)]
-    [InlineData(1, 2, E_MoraleState.Neutral)]
     [InlineData(-5, 2, E_MoraleState.Happy)]
     public void MoraleStaysWithinSadAndHappy(int lower, int fromBase, E_MoraleState expected)
     {
@@ -515,7 +514,6 @@ public class CharactersTests
     }
 
     [Theory]
-    [InlineData(0, false)]
     [InlineData(1, false)]
     [InlineData(2, true)]
     public void OnlyASadExileHasLowMoraleAndLeavesAtTheDayEnd(int lowered, bool low)

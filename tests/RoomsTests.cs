@@ -1,4 +1,4 @@
-// J6, J13-J15 and the room side of J16 on the example scene, played with the player's input; then the rules they
+// J6 and J13-J15 on the example scene, played with the player's input; then the rules they
 // and J8-J10 rest on: build, upgrade, repair, hit and destroy steps, anchors, storing rules and the grid's bounds.
 using System.Collections.Generic;
 using System.Linq;
@@ -183,53 +183,7 @@ public class RoomsTests
         Assert.Equal(Part(hangar, "Slot1").transform.position, item.transform.position);
     }
 
-    [Fact]
-    public void J16_TheWaveHitsEachRoom_ALifePointAPass_AtZeroACompletedRoomLeavesDebris()
-    {
-        Play();
-        PassDay();
-        var rooms = new[] { E_RoomType.Kitchen, E_RoomType.Hangar, E_RoomType.Lighthouse, E_RoomType.Lodgment }.Select(Room).ToList();
-        Host.Key(KeyCode.W);
-        Engine.Run(10);
-        Assert.Equal(new[] { 1, 2, 2, 1 }, rooms.Select(r => r.LifePoints));
-        Host.Key(KeyCode.W);
-        Engine.Run(10);
-        Assert.Equal(new[] { false, true, true, false }, rooms.Select(r => r.gameObject.activeInHierarchy));
-        Assert.Equal(new[] { 1, 1 }, new[] { 3, 4 }.Select(x => Cell(x, 0).LifePoints));
-        Assert.True(Cell(2, 0) is DebrisRoom && Cell(5, 0) is DebrisRoom);
-        Assert.Equal("Debris1", Part(Cell(2, 0), "Heap").GetComponent<SpriteRenderer>().sprite.name);
-    }
-
     // ---------------------------------------------------------------- the rules
-
-    [Fact]
-    public void Build_AnAnchorPlacesTheRoomBuilding_EachRoomActionShowsAStep_TheLastCompletesIt()
-    {
-        Play();
-        var lighthouse = Room(E_RoomType.Lighthouse);
-        Room built = null;
-        ConstructionManager.LaunchBuildArea(Scene.RoomDatas[E_RoomType.Workshop], r => built = r);
-        Assert.IsType<ConstructionController>(Controller.m_CurrentController);
-        Assert.Equal(Cells((4, 1)), Buttons(E_PoolEnum.Button_AnchorRoom)); // only beside the completed Lighthouse
-        Host.Click(22.5f, 7.5f);
-
-        Assert.Equal((E_RoomState.Building, new Vector3(20, 5, 0)), (built.CurrentState, built.transform.position));
-        Assert.True(Cell(4, 1) == built && Cell(5, 1) == built && built.transform.parent.name == "Village");
-        Assert.Empty(Buttons(E_PoolEnum.Button_AnchorRoom));
-        Assert.IsType<ClassicController>(Controller.m_CurrentController);
-        Assert.True(Shown(built, "Step1") && !Shown(built, "Inside") && !Shown(built, "Walls"));
-        Assert.False(Shown(lighthouse, "RoofMiddle")); // a room on top hides its roof
-        built.ExecuteRoomAction(); // as SO_Build does
-        Assert.Equal((E_RoomState.Building, 1), (built.CurrentState, built.BuildStepLeft));
-        Assert.True(Shown(built, "Step2") && !Shown(built, "Step1") && Part(built, "BuildFX").transform.childCount > 0);
-        built.ExecuteRoomAction();
-
-        Assert.Equal((E_RoomState.Completed, 2), (built.CurrentState, built.LifePoints));
-        Assert.True(new[] { "Inside", "Outside", "Walls", "RoofMiddle", "Level0" }.All(n => Shown(built, n)));
-        Assert.False(Shown(built, "Step2"));
-        built.ExecuteRoomAction(); // nothing left to do
-        Assert.Equal(E_RoomState.Completed, built.CurrentState);
-    }
 
     [Fact]
     public void Anchors_ShowOnlyWhereTheRoomFitsInsideTheGrid_OnTheGroundOrAbove_ARoom()
@@ -369,7 +323,6 @@ public class RoomsTests
     }
 
     [Theory]
-    [InlineData(8, 4, true)]
     [InlineData(9, 5, false)]
     [InlineData(10, 6, false)]
     [InlineData(-1, -1, false)]

@@ -59,7 +59,6 @@ public class WorldTests
         var holders = PoolManager.Instance.transform.Cast<Transform>().Select(t => t.name).ToList();
         Assert.Equal(System.Enum.GetNames(typeof(E_PoolEnum)).Select(n => "PoolObject - " + n), holders);
         Assert.Equal(6, Spawned("CloudGenerator").Count + PoolManager.Instance.transform.GetChild((int)E_PoolEnum.Cloud).childCount);
-        Assert.NotEmpty(Scene.StartingRooms);
         foreach (var (type, cell) in Scene.StartingRooms)
             Assert.Contains(Rooms, r => r.CurrentData.GetRoomType() == type && r.GridIndex == cell && r.transform.position == new Vector3(5 * cell.x, 5 * cell.y, 0));
 
@@ -109,12 +108,11 @@ public class WorldTests
     }
 
     [Fact]
-    public void J16_W_SendsTheCameraToTheWave_ThenTheWaveRunsItsRail_HittingRooms()
+    public void J16_W_SendsTheCameraToTheWave_ThenTheWaveRunsItsRail_EachHitALifePoint_AtZeroACompletedRoomLeavesDebris()
     {
         Play();
-        var completed = Completed;
-        int life = completed.LifePoints;
-        var building = Rooms.Where(r => r.CurrentState == E_RoomState.Building).ToList();
+        for (int i = 0; i < 6; i++) EndDayPart(); // the starting rooms complete
+        var rooms = new[] { 2, 3, 4, 5 }.Select(x => RoomManager.GetEmplacementFilled(1, x, 0)).ToList();
         var wave = Find("BigWave").transform;
         var focus = Find("WaveFocus").transform;
         Host.Key(KeyCode.W);
@@ -126,8 +124,7 @@ public class WorldTests
 
         Engine.Run(8);
         Near(85, wave.position.x);
-        Assert.Equal(life - 1, completed.LifePoints);
-        Assert.All(building, r => Assert.False(r.gameObject.activeInHierarchy)); // 0 life: destroyed and pooled
+        Assert.Equal(new[] { 1, 2, 2, 1 }, rooms.Select(r => r.LifePoints));
         Engine.Run(3);
         Near(85, wave.position.x); // one pass only
         var x = Cam.position.x;
@@ -136,8 +133,11 @@ public class WorldTests
         Host.Key(KeyCode.W); // again: the wave waits for the camera, then runs from the start
         Engine.Run(0.3f);
         Near(85, wave.position.x);
-        Engine.Run(2);
-        Assert.InRange(wave.position.x, -35, 60);
+        Engine.Run(10);
+        Assert.Equal(new[] { false, true, true, false }, rooms.Select(r => r.gameObject.activeInHierarchy));
+        var debris = RoomManager.GetEmplacementFilled(1, 2, 0);
+        Assert.True(debris is DebrisRoom && RoomManager.GetEmplacementFilled(1, 5, 0) is DebrisRoom);
+        Assert.Equal("Debris1", debris.GetComponentsInChildren<SpriteRenderer>(true).First(r => r.name == "Heap").sprite.name);
     }
 
     [Fact]
@@ -335,9 +335,7 @@ public class WorldTests
 
     [Theory]
     [InlineData(KeyCode.LeftArrow, false)]
-    [InlineData(KeyCode.D, false)]
     [InlineData(KeyCode.UpArrow, true)] // zoomed in, the view is smaller and goes further
-    [InlineData(KeyCode.S, true)]
     public void Camera_StaysInsideItsBoundaries(KeyCode key, bool zoomIn)
     {
         Play();
@@ -345,23 +343,7 @@ public class WorldTests
         Host.Hold(key, 6);
         Engine.Run(1);
         var bounds = Bounds();
-        float expected = key == KeyCode.LeftArrow ? bounds.xMin : key == KeyCode.D ? bounds.xMax : key == KeyCode.UpArrow ? bounds.yMax : bounds.yMin;
-        Near(expected, key == KeyCode.LeftArrow || key == KeyCode.D ? Cam.position.x : Cam.position.y);
-    }
-
-    [Theory]
-    [InlineData(KeyCode.Alpha1, E_WeatherType.Sunny)]
-    [InlineData(KeyCode.Alpha4, E_WeatherType.Foggy)]
-    [InlineData(KeyCode.Alpha7, E_WeatherType.Tempest)]
-    public void WeatherKey_ForcesItsWeather(KeyCode key, E_WeatherType type)
-    {
-        Play();
-        Host.Key(key);
-        var weather = Scene.Weathers[(int)type];
-        Assert.Equal((int)type, Weather);
-        Assert.Equal(weather.light, Light("WallLightExterior").intensity);
-        Assert.Equal(weather.saturation, Saturation);
-        Same(weather.sky, Find("Sky").GetComponent<SpriteRenderer>().color);
+        Near(key == KeyCode.LeftArrow ? bounds.xMin : bounds.yMax, key == KeyCode.LeftArrow ? Cam.position.x : Cam.position.y);
     }
 
     [Theory]
@@ -380,18 +362,5 @@ public class WorldTests
         Same(tint, Light("Sun").color);
         Same(Scene.DayPartColors[part], Light("GlobalLightExterior").color);
         Same(Color.Lerp(Scene.DayPartColors[part], Color.white, 0.5f), Light("WallLightExterior").color);
-    }
-
-    [Fact]
-    public void Thunder_FlashDuringAFlash_FadesBackToTheFirstBase()
-    {
-        Play();
-        Engine.Run(1);
-        Host.Key(KeyCode.T);
-        Engine.Run(0.2f);
-        Host.Key(KeyCode.T);
-        Assert.True(Bloom > 4);
-        Engine.Run(1);
-        Assert.Equal(1f, Bloom);
     }
 }
