@@ -25,10 +25,10 @@ public class Grid : MonoBehaviour
     
     public Vector3 GetCellCenterPosition(Vector3 objectPosition)
     {
-        var x = objectPosition.x - m_cellSize / 2f;
-        var y = objectPosition.y - m_cellSize / 2f;
+        var x = objectPosition.x - transform.position.x - m_cellSize / 2f;
+        var y = objectPosition.y - transform.position.y - m_cellSize / 2f;
 
-        var newPos = transform.position;
+        var newPos = Vector3.zero;
         // Ceil of (p - half) snaps to the nearest cell boundary. Example: cellSize 2, x 3.2 gives
         // ceil(1.1)*2 = 4, plus 1 = 5.
         newPos.x = Mathf.Ceil(x / m_cellSize) * m_cellSize;
@@ -42,10 +42,10 @@ public class Grid : MonoBehaviour
     
     public Vector3 GetCellPosition(Vector3 objectPosition)
     {
-        var x = objectPosition.x - m_cellSize / 2f;
-        var y = objectPosition.y - m_cellSize / 2f;
+        var x = objectPosition.x - transform.position.x - m_cellSize / 2f;
+        var y = objectPosition.y - transform.position.y - m_cellSize / 2f;
 
-        var newPos = transform.position;
+        var newPos = Vector3.zero;
         newPos.x = Mathf.Ceil(x / m_cellSize) * m_cellSize;
         newPos.y = Mathf.Ceil(y / m_cellSize) * m_cellSize;
         

@@ -123,14 +123,15 @@ public class MotionTests
     }
 
     [Fact]
-    public void Grid_CentresACellFromItsCorner_AndTheLastEnabledGridServes()
+    public void Grid_CentresACellFromItsCorner_InItsOwnCells()
     {
         Engine.Reset(); Engine.ThrowExceptions = true;
-        Make<Grid>();
         var grid = Make<Grid>();
-        Assert.Same(grid, Grid.Instance);
         Near(new Vector3(12.5f, -2.5f, 0), grid.GetCellCenterPosition(grid.GetPositionCellByIndex(2, -1)));
         Near(new Vector3(5, 5, 0), grid.GetCellPosition(new Vector3(7.4f, 2.6f, 0)));
+        grid.transform.position = new Vector3(10, 5, 1); // off the origin
+        Near(new Vector3(17.5f, 7.5f, 1), grid.GetCellCenterPosition(new Vector3(17.5f, 7.5f, 0)));
+        Near(new Vector3(15, 10, 1), grid.GetCellPosition(new Vector3(17.4f, 7.6f, 0)));
     }
 }
 
