@@ -58,7 +58,7 @@ public class Room_Scraps : Room_Component
             var cellToCheckUpper = Grid.Instance.GetIndexCellByPosition(posToCheckUpper + direction *
                 (m_room.RoomSizeUnit.x / 2f) * RoomManager.cellSize + direction);
 
-            m_roomHitted = RoomManager.GetEmplacementFilled((int)m_room.SurvivalWay, cellToCheckUpper.x + (int)direction.x,
+            m_roomHitted = RoomManager.GetEmplacementFilled((int)m_room.SurvivalWay, cellToCheckUpper.x,
                 cellToCheckUpper.y);
 
             // Open side with no room: that side's scrap is shown.

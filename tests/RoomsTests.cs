@@ -291,6 +291,33 @@ public class RoomsTests
     }
 
     [Fact]
+    public void Scraps_ShowOnlyOnASideWithoutANeighbour()
+    {
+        Play();
+        PassDay();
+        Assert.True(Shown(Room(E_RoomType.Kitchen), "ScrapLeft"));
+        Assert.False(Shown(Room(E_RoomType.Hangar), "ScrapLeft")); // the Kitchen touches it
+        Assert.False(Shown(Room(E_RoomType.Hangar), "ScrapRight"));
+    }
+
+    [Fact]
+    public void RecycledDebris_CoversOnlyTheCellsOfItsNewRoom()
+    {
+        Play();
+        PassDay();
+        var workshop = Build(E_RoomType.Workshop, 6, 0);
+        workshop.HitRoom();
+        workshop.HitRoom();
+        Engine.Run(0.6f);
+        Host.Click(32.5f, 2.5f); // collected: the two-cell debris goes back to the pool
+        Assert.Null(Cell(6, 0));
+        foreach (var type in new[] { E_RoomType.Kitchen, E_RoomType.Hangar, E_RoomType.Lighthouse }) // the pool's other two debris first
+            for (var room = Room(type); room.gameObject.activeSelf;) room.HitRoom();
+        Assert.IsType<DebrisRoom>(Cell(4, 0));
+        Assert.Same(Room(E_RoomType.Lodgment), Cell(5, 0));
+    }
+
+    [Fact]
     public void Stores_TheLighthouseTakesItsTypeWhateverItsState_AHangarNothingWhileUpgrading_NoFreeSlotNothingCollected()
     {
         Play();
