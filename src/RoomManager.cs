@@ -55,15 +55,18 @@ public class RoomManager : MonoBehaviour
         SO_RoomDatas roomDatas = GlobalDatasManager.GetRoomDatas(roomType);
         Room instanceRoom = go.GetComponent<Room>();
 
-
-        for (int roomX = 0; roomX < instanceRoom.RoomSizeUnit.x; roomX++)
+        // Without InitRoom the pooled object still has its last size: the caller's InitRoom fills the cells.
+        if (executeInitRoom)
         {
-            for (int roomY = 0; roomY < instanceRoom.RoomSizeUnit.y; roomY++)
+            for (int roomX = 0; roomX < instanceRoom.RoomSizeUnit.x; roomX++)
             {
-                // The anchor cell comes from the room's own position after pooling, so the given
-                // position must already be where the room sits.
-                Vector2Int indexCell = Grid.Instance.GetIndexCellByPosition(instanceRoom.transform.position);
-                AddRoom((int)roomDatas.GetSurvivalWay(), indexCell.x + roomX, indexCell.y + roomY, instanceRoom);
+                for (int roomY = 0; roomY < instanceRoom.RoomSizeUnit.y; roomY++)
+                {
+                    // The anchor cell comes from the room's own position after pooling, so the given
+                    // position must already be where the room sits.
+                    Vector2Int indexCell = Grid.Instance.GetIndexCellByPosition(instanceRoom.transform.position);
+                    AddRoom((int)roomDatas.GetSurvivalWay(), indexCell.x + roomX, indexCell.y + roomY, instanceRoom);
+                }
             }
         }
 
@@ -74,8 +77,8 @@ public class RoomManager : MonoBehaviour
         return go.GetComponent<Room>();
     }
     /// <summary>
-    /// Grid cells are filled before debris setup, then InitDebrisRoom runs before InitRoom so the
-    /// room data sees the previous size and resource.
+    /// InitDebrisRoom runs before InitRoom so the room data sees the previous size and resource,
+    /// and InitRoom fills the grid cells with that size.
     /// </summary>
     public static void CreateDebrisRoom(E_RoomType roomType, Vector3 position, Vector2Int previousRoomSize, I_ResourceHandler resourceToCollect)
     {
