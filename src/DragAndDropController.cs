@@ -136,6 +136,7 @@ public class DragAndDropController : Controller
             // straight from one area onto the next.
             if (m_lastInteractableRayCasted.collider != m_hit2D.collider)
             {
+                m_CurrentDroppable.OnExitDrop(m_lastInteractableRayCasted.collider);
                 m_CurrentDroppable.OnEnterDrop(m_hit2D.collider);
             }
             m_lastInteractableRayCasted = m_hit2D;

@@ -322,6 +322,15 @@ public class RoomsTests
         Assert.Equal(("3", items), (HudStock(E_ResourceType.Wood), PoolManager.Instance.transform.GetChild((int)E_PoolEnum.ResourceItem).childCount));
     }
 
+    [Fact]
+    public void Drag_MovingStraightFromOneStoreOntoAnother_LeavesTheFirst_ReleasedOverOneThatRefusesTheItemGoesBack()
+    {
+        Play();
+        PassDay();
+        var item = DragWood(27.5f, 2.5f); // across the Hangar, released over the Lodgment
+        Assert.Equal(("DebugDispatcher", "0"), (item.transform.parent.name, HudStock(E_ResourceType.Wood)));
+    }
+
     [Theory]
     [InlineData(9, 5, false)]
     [InlineData(10, 6, false)]
