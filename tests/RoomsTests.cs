@@ -331,6 +331,18 @@ public class RoomsTests
         Assert.Equal(("DebugDispatcher", "0"), (item.transform.parent.name, HudStock(E_ResourceType.Wood)));
     }
 
+    [Fact]
+    public void Stores_ADestroyedStoreLosesItsStock_TheHudFollows()
+    {
+        Play();
+        PassDay();
+        var hangar = Store(E_RoomType.Hangar);
+        for (int i = 0; i < 3; i++) DragWood(17.5f, 2.5f);
+        for (int i = 0; i < 3; i++) hangar.GetComponent<Room>().HitRoom(); // as the waves hit it
+        Assert.IsType<DebrisRoom>(Cell(3, 0));
+        Assert.Equal(("0", 0), (HudStock(E_ResourceType.Wood), hangar.CurrentStock));
+    }
+
     [Theory]
     [InlineData(9, 5, false)]
     [InlineData(10, 6, false)]

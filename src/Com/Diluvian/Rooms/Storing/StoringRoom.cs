@@ -111,6 +111,18 @@ namespace Com.Diluvian.Rooms.Storing
             m_UI_Stock_Current.Value = CurrentStock - 1;
         }
 
+        /// <summary>
+        /// The stock goes with the room: each item is consumed, so its slot empties and the HUD
+        /// counts follow.
+        /// </summary>
+        private void Room_OnDestroyRoom()
+        {
+            foreach (Occupant<I_ResourceHandler> occupant in Occupants.ToArray())
+            {
+                occupant.GetValue().ConsumateEntierly();
+            }
+        }
+
         public override void OnRoomBuilt()
         {
             Display(true);
@@ -128,6 +140,7 @@ namespace Com.Diluvian.Rooms.Storing
             Display(false);
             DragAndDropController.OnStartDrag += DragAndDropController_OnStartDrag;
             DragAndDropController.OnStopDrag += DragAndDropController_OnStopDrag;
+            m_Room.OnDestroyRoom += Room_OnDestroyRoom;
         }
 
         /// <summary>
@@ -138,6 +151,7 @@ namespace Com.Diluvian.Rooms.Storing
             base.OnDisable();
             DragAndDropController.OnStartDrag -= DragAndDropController_OnStartDrag;
             DragAndDropController.OnStopDrag -= DragAndDropController_OnStopDrag;
+            m_Room.OnDestroyRoom -= Room_OnDestroyRoom;
         }
     }
 }
