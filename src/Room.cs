@@ -226,8 +226,8 @@ public class Room : Interactable
         m_actionIndex = 0;
         if (m_AutoBuild)
         {
-            // Each day end advances building by one step; CompleteBuilding unsubscribes, so do not
-            // change m_AutoBuild between init and completion.
+            // Each day end advances building by one step; CompleteBuilding or DestroyRoom
+            // unsubscribes, so do not change m_AutoBuild between init and completion.
             DayCycle.OnDayEnd += AutoBuild;
         }
         m_inside.SetActive(false);
@@ -447,6 +447,7 @@ public class Room : Interactable
         {
             RoomManager.CreateDebrisRoom(E_RoomType.Debris, transform.position, m_roomSizeUnit, CurrentData.GetDebris_DebrisType());
         }
+        DayCycle.OnDayEnd -= AutoBuild;
         _currentData = null;
 
         // Reset to 1 rather than 0 for the next use of this pooled object.

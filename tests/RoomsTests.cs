@@ -291,6 +291,17 @@ public class RoomsTests
     }
 
     [Fact]
+    public void Hit_ARoomDestroyedWhileBuilding_TakesNoBuildStepAtTheDayEnd()
+    {
+        Play();
+        var hangar = Room(E_RoomType.Hangar);
+        hangar.HitRoom();
+        PassDay();
+        Assert.Equal((E_RoomState.None, false), (hangar.CurrentState, hangar.gameObject.activeSelf));
+        Assert.Null(Cell(3, 0));
+    }
+
+    [Fact]
     public void Stores_TheLighthouseTakesItsTypeWhateverItsState_AHangarNothingWhileUpgrading_NoFreeSlotNothingCollected()
     {
         Play();
