@@ -291,6 +291,17 @@ public class RoomsTests
     }
 
     [Fact]
+    public void Hit_ARoomDestroyedWhileBuilding_TakesNoBuildStepAtTheDayEnd()
+    {
+        Play();
+        var hangar = Room(E_RoomType.Hangar);
+        hangar.HitRoom();
+        PassDay();
+        Assert.Equal((E_RoomState.None, false), (hangar.CurrentState, hangar.gameObject.activeSelf));
+        Assert.Null(Cell(3, 0));
+    }
+
+    [Fact]
     public void Scraps_ShowOnlyOnASideWithoutANeighbour()
     {
         Play();
@@ -347,6 +358,27 @@ public class RoomsTests
         Host.Click(12.5f, 2.5f);
         Assert.IsType<DebrisRoom>(Cell(2, 0));
         Assert.Equal(("3", items), (HudStock(E_ResourceType.Wood), PoolManager.Instance.transform.GetChild((int)E_PoolEnum.ResourceItem).childCount));
+    }
+
+    [Fact]
+    public void Drag_MovingStraightFromOneStoreOntoAnother_LeavesTheFirst_ReleasedOverOneThatRefusesTheItemGoesBack()
+    {
+        Play();
+        PassDay();
+        var item = DragWood(27.5f, 2.5f); // across the Hangar, released over the Lodgment
+        Assert.Equal(("DebugDispatcher", "0"), (item.transform.parent.name, HudStock(E_ResourceType.Wood)));
+    }
+
+    [Fact]
+    public void Stores_ADestroyedStoreLosesItsStock_TheHudFollows()
+    {
+        Play();
+        PassDay();
+        var hangar = Store(E_RoomType.Hangar);
+        for (int i = 0; i < 3; i++) DragWood(17.5f, 2.5f);
+        for (int i = 0; i < 3; i++) hangar.GetComponent<Room>().HitRoom(); // as the waves hit it
+        Assert.IsType<DebrisRoom>(Cell(3, 0));
+        Assert.Equal(("0", 0), (HudStock(E_ResourceType.Wood), hangar.CurrentStock));
     }
 
     [Theory]
