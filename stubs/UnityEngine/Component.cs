@@ -12,7 +12,6 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go?.transform;
         public string tag { get => go.tag; set => go.tag = value; }
-        public bool CompareTag(string tag) => go.CompareTag(tag);
         internal override string GetName() => go != null ? go.name : base.GetName();
         internal override void SetName(string value) { if (go != null) go.name = value; else base.SetName(value); }
 
@@ -40,7 +39,6 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, routine);
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, routine);
     }
 
     public class ScriptableObject : Object

@@ -96,8 +96,6 @@ namespace DG.Tweening
     {
         internal static readonly List<Tween> s_Tweens = new List<Tween>();
 
-        // Host side: tweens still running.
-
         // Called by Engine.Step each frame; tweens made during this step start on the next one.
         internal static void Step(float dt)
         {

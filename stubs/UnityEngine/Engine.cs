@@ -336,7 +336,6 @@ namespace UnityEngine
                 var cur = top.Current;
                 if (cur is IEnumerator nested) { co.stack.Push(nested); continue; }
                 co.wait = cur;
-                if (cur is WaitForSeconds w) co.resumeAt = time + w.seconds;
                 return;
             }
         }
@@ -347,7 +346,7 @@ namespace UnityEngine
             {
                 if (co.done || co.lastFrame == frame) continue;
                 if (co.owner == null || !co.owner.gameObject.activeInHierarchy) { co.done = true; continue; }
-                bool ready = co.wait is WaitForSeconds ? time >= co.resumeAt - 1e-6 : !(co.wait is Coroutine other) || other.done;
+                bool ready = !(co.wait is Coroutine other) || other.done;
                 if (ready) Advance(co);
             }
         }

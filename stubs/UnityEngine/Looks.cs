@@ -113,7 +113,6 @@ namespace UnityEngine
         public void SetTrigger(int id) => LastTrigger = NameOf(id);
         public void SetFloat(string name, float value) => m_Floats[name] = value;
         public float GetFloat(string name) => m_Floats.TryGetValue(name, out var v) ? v : 0f;
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { CurrentState = stateName; Schedule(); }
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) { CurrentState = NameOf(stateNameHash); Schedule(); }
 
         // Host side: the method that an animation event at the end of each clip calls on the object's scripts
@@ -149,16 +148,15 @@ namespace UnityEngine
         private bool m_Playing;
         private float m_PlayTime;
 
-        // Host side read-back: particles emitted by Emit(count), and how many times Play was called.
+        // Host side read-back: particles emitted by Emit(count).
         public int EmittedCount { get; private set; }
-        public int PlayCount { get; private set; }
 
         public MainModule main => new MainModule(this);
         public ShapeModule shape => new ShapeModule(this);
         public float startSpeed { get => m_StartSpeed; set => m_StartSpeed = value; }
         public bool isPlaying => m_Playing && (m_Loop || Time.time - m_PlayTime < m_Duration);
 
-        public void Play() { m_Playing = true; m_PlayTime = Time.time; PlayCount++; }
+        public void Play() { m_Playing = true; m_PlayTime = Time.time; }
         public void Stop() => m_Playing = false;
         public void Emit(int count) { if (count > 0) EmittedCount += count; }
 

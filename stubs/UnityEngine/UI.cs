@@ -102,10 +102,7 @@ namespace UnityEngine.UI
         public string text = "";
     }
 
-    public class Selectable : MonoBehaviour
-    {
-        public bool interactable = true;
-    }
+    public class Selectable : MonoBehaviour { }
 
     public class Button : Selectable
     {
