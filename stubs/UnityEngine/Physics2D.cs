@@ -60,6 +60,8 @@ namespace UnityEngine
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
         public const int AllLayers = ~0;
+        // Unity's "Queries Start In Colliders" setting: when false, a raycast misses the colliders its origin is inside.
+        public static bool queriesStartInColliders = true;
 
         static HashSet<(int, int)> s_Overlapping = new HashSet<(int, int)>();
 
@@ -83,7 +85,7 @@ namespace UnityEngine
             foreach (var c in Colliders(layerMask))
             {
                 float t = (c.transform.position.z - o.z) / d.z;
-                if (t < 0f || t > distance) continue;
+                if (t < 0f || t > distance || (t == 0f && !queriesStartInColliders)) continue;
                 Vector3 p = ray.GetPoint(t);
                 c.WorldBox(out var min, out var max);
                 if (p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y) hits.Add(new RaycastHit2D(c, p, t));
@@ -102,6 +104,7 @@ namespace UnityEngine
             foreach (var c in Colliders(layerMask))
             {
                 c.WorldBox(out var min, out var max);
+                if (!queriesStartInColliders && origin.x >= min.x && origin.x <= max.x && origin.y >= min.y && origin.y <= max.y) continue;
                 if (!Slab(origin.x, d.x, min.x, max.x, out float n0, out float f0) || !Slab(origin.y, d.y, min.y, max.y, out float n1, out float f1)) continue;
                 float tNear = Math.Max(Math.Max(n0, n1), 0f), tFar = Math.Min(f0, f1);
                 if (tNear > tFar || tNear > distance || tNear >= bestT) continue;
@@ -146,6 +149,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void ResetAll() { s_Overlapping = new HashSet<(int, int)>(); }
+        internal static void ResetAll() { s_Overlapping = new HashSet<(int, int)>(); queriesStartInColliders = true; }
     }
 }
