@@ -85,7 +85,7 @@ namespace UnityEngine
             foreach (var c in Colliders(layerMask))
             {
                 float t = (c.transform.position.z - o.z) / d.z;
-                if (t < 0f || t > distance || (t == 0f && !queriesStartInColliders)) continue;
+                if (t < 0f || t > distance) continue;
                 Vector3 p = ray.GetPoint(t);
                 c.WorldBox(out var min, out var max);
                 if (p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y) hits.Add(new RaycastHit2D(c, p, t));

@@ -7,7 +7,6 @@ namespace Com.Common.GUI.DragAndDrop
         Transform GetTransform();
         void SetPosition(Vector3 position);
         void DoStartDrag();
-        void DoDrag(Vector3 position);
         void DoEndDrag();
     }
 }
