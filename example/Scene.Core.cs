@@ -47,7 +47,7 @@ public static partial class Scene
         Add<EffectManager>(effects, "m_otherEffectsManager", s_OtherEffects);
         Add<Grid>(New("Grid"), "m_size", new Vector3(10, 6, 1));
         var rooms = Add<RoomManager>(New("RoomManager"), "m_sizeX", 10, "m_sizeY", 6,
-            "m_scrapsVisuals", new List<Sprite> { Sprite("Scrap1"), Sprite("Scrap2") });
+            "m_scrapsVisuals", Enumerable.Range(1, 4).Select(i => Sprite("Scrap" + i)).ToList());
         SetEntries(rooms, "m_debrisVisuals",
             new object[] { "debris", new List<Sprite> { Sprite("Debris1") } },
             new object[] { "debris", new List<Sprite> { Sprite("Debris2") } },
@@ -184,14 +184,20 @@ public static partial class Scene
         Add<UIManager>(New("UIManager", Canvas), "m_buildUI", buildUI);
         Add<GUIHider>(New("GUIHider", Canvas), "m_ObjectsToHide", new[] { hudObject, dayObject });
 
-        // The debug button that gives a resource to its dispatcher.
-        var creator = New("ResourceCreator", Canvas);
-        var dispatcher = New("DebugDispatcher", creator.transform, -15, 5);
+        // The debug buttons that give a resource to their dispatcher: Wood, and Food for the Kitchen's production cost.
+        DebugCreator("ResourceCreator", "DebugDispatcher", "DebugResourceButton", E_ResourceType.Wood, 5);
+        DebugCreator("FoodCreator", "DebugFoodDispatcher", "DebugFoodButton", E_ResourceType.Food, 10);
+    }
+
+    static void DebugCreator(string name, string dispatcherName, string buttonName, E_ResourceType type, float y)
+    {
+        var creator = New(name, Canvas);
+        var dispatcher = New(dispatcherName, creator.transform, -15, y);
         dispatcher.tag = "DropArea";
         Box(dispatcher, 2, 2);
         Add<ResourceDispatcher>(dispatcher);
-        Add<ResourceCreator>(creator, "m_Resource", ResourceDatas[E_ResourceType.Wood], "m_Dispatcher", dispatcher.GetComponent<ResourceDispatcher>(),
-            "button", Button("DebugResourceButton", creator.transform, null, null));
+        Add<ResourceCreator>(creator, "m_Resource", ResourceDatas[type], "m_Dispatcher", dispatcher.GetComponent<ResourceDispatcher>(),
+            "button", Button(buttonName, creator.transform, null, null));
     }
 
     /// <summary>Life point outlines and fills (five each) and upgrade points (three) of a room page.</summary>

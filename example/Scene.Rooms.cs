@@ -97,6 +97,7 @@ public static partial class Scene
         float width = 5 * w, height = 5 * h;
         var go = Prefab("Room_" + type);
         go.tag = "Room";
+        go.layer = LayerRoom;
         var t = go.transform;
         var room = Add<Room>(go);
         var outside = Part("Outside", t, width / 2, height / 2, type + "Outside");
@@ -162,13 +163,16 @@ public static partial class Scene
         Add<Workplace>(room.gameObject, "m_EmplacementContainer", container.transform);
     }
 
-    /// <summary>Debris: a heap and a chest, sized by the destroyed room; it never takes hits.</summary>
+    /// <summary>Debris: a heap and a chest, sized by the destroyed room, and scraps a neighbour reads; it never takes hits.</summary>
     static void DebrisPrefab()
     {
         var go = Prefab("Room_Debris");
         go.tag = "Room";
+        go.layer = LayerRoom;
         var t = go.transform;
-        Add<DebrisRoom>(go, "m_canBeHit", false, "m_rendererBG", Add<SpriteRenderer>(Part("Heap", t, 2.5f, 1.5f)),
+        var scraps = Part("Scraps", t, 0, 0);
+        Add<Room_Scraps>(scraps, "m_scrapsRenderer", new[] { -0.5f, 5.5f }.Select((x, i) => Add<SpriteRenderer>(Part(i == 0 ? "ScrapLeft" : "ScrapRight", scraps.transform, x, 1, null, false))).ToList());
+        Add<DebrisRoom>(go, "m_roomScraps", scraps.GetComponent<Room_Scraps>(), "m_canBeHit", false, "m_rendererBG", Add<SpriteRenderer>(Part("Heap", t, 2.5f, 1.5f)),
             "m_rendererChest", Add<SpriteRenderer>(Part("Chest", t, 2.5f, 1, "Chest")), "m_boxCollider2D", Box(go, 5, 5, 2.5f, 2.5f),
             "m_inside", Part("Inside", t, 0, 0), "m_outside", Part("Outside", t, 0, 0), "m_walls", Part("Walls", t, 0, 0),
             "m_buildStep", new List<GameObject>(), "m_upgradeLevels", new List<GameObject>());

@@ -12,8 +12,10 @@ public static partial class Scene
     static readonly List<GameObject> s_Authored = new List<GameObject>();
     static readonly List<ScriptableObject> s_Assets = new List<ScriptableObject>();
 
-    // Shared between the parts of the layout: tags in stacking order, and the layer of resource items.
+    // Shared between the parts of the layout: tags in stacking order, the layer of rooms (one of
+    // RoomManager.layerMaskInteractable's) and the layer of resource items.
     public static readonly string[] Tags = { "Untagged", "Room", "Character", "Button", "DropArea", "Resource" };
+    public const int LayerRoom = 3;
     public const int LayerResource = 8;
 
     // Filled by LayoutRooms.
@@ -37,6 +39,7 @@ public static partial class Scene
     public static void Load()
     {
         Engine.Reset();
+        Physics2D.queriesStartInColliders = false; // the project's Physics 2D setting: rooms cast their rays from inside themselves
         s_Sprites.Clear(); s_Pools.Clear(); s_Authored.Clear(); s_Assets.Clear();
         RoomDatas.Clear(); ResourceDatas.Clear(); StartingRooms.Clear(); SpeciesSkins.Clear();
         Engine.BeginLoad();

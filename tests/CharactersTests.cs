@@ -312,9 +312,9 @@ public class CharactersTests
         var dispatcher = e.GetComponentInChildren<ResourceDispatcher>();
         Assert.True(dispatcher.gameObject.activeSelf);
         Assert.Equal("Food", dispatcher.GetComponent<SpriteRenderer>().sprite.name);
-        var food = ResourcesManager.CreateResource(Scene.ResourceDatas[E_ResourceType.Food]);
-        food.transform.position = new Vector3(0, 12, 0);
-        Host.Drag(0, 12, dispatcher.transform.position.x, dispatcher.transform.position.y);
+        Host.Press("DebugFoodButton"); // the scene's Food source
+        var food = Engine.Find("DebugFoodDispatcher").GetComponentInChildren<ResourceItem>();
+        Host.Drag(-15, 10, dispatcher.transform.position.x, dispatcher.transform.position.y);
         Assert.False(food.gameObject.activeSelf); // consumed
         Assert.True(dispatcher.gameObject.activeSelf);
         var yield = Assert.IsType<ResourceItem>(dispatcher.Occupant);

@@ -302,13 +302,33 @@ public class RoomsTests
     }
 
     [Fact]
-    public void Scraps_ShowOnlyOnASideWithoutANeighbour()
+    public void Scraps_ShowOnlyOnASideWithoutANeighbour_DebrisHidesThem()
     {
         Play();
         PassDay();
         Assert.True(Shown(Room(E_RoomType.Kitchen), "ScrapLeft"));
         Assert.False(Shown(Room(E_RoomType.Hangar), "ScrapLeft")); // the Kitchen touches it
         Assert.False(Shown(Room(E_RoomType.Hangar), "ScrapRight"));
+
+        Room built = null;
+        ConstructionManager.LaunchBuildArea(Scene.RoomDatas[E_RoomType.Lodgment], r => built = r);
+        Host.Click(32.5f, 2.5f);
+        var lodgment = Cell(5, 0);
+        lodgment.HitRoom();
+        lodgment.HitRoom();
+        Assert.IsType<DebrisRoom>(Cell(5, 0));
+        built.ExecuteRoomAction(); // completed beside the debris
+        Assert.True(!Shown(built, "ScrapLeft") && Shown(built, "ScrapRight"));
+    }
+
+    [Fact]
+    public void Bridges_SpanAnEmptyCellBetweenRoomsOfAFloor_OnlyOverNothing()
+    {
+        Play();
+        PassDay();
+        foreach (var (x, y) in new[] { (2, 1), (2, 2), (4, 1), (4, 2) }) Build(E_RoomType.Lodgment, x, y);
+        var bridges = PoolManager.Instance.transform.GetChild((int)E_PoolEnum.Bridge).Cast<Transform>().Where(t => t.gameObject.activeSelf);
+        Assert.Equal(new[] { new Vector3(15, 10, 0) }, bridges.Select(t => t.position)); // none over the Hangar at (3, 0)
     }
 
     [Fact]
