@@ -345,7 +345,7 @@ public class MainCamera : MonoBehaviour
     {
         m_callbackTransition = callback;
         m_elapsedTime = 0;
-        m_endPosTransition = ClamVectorInBoundaries(endPos);
+        m_endPosTransition = endPos;
         // Without a zoom value, the transition ends at m_zoomDistanceMin.
         m_targetedDistanceZ = zoomValue == null ? m_zoomDistanceMin : zoomValue.Value;
         m_doAction = DoActionTransition;
@@ -357,7 +357,7 @@ public class MainCamera : MonoBehaviour
         // The ratio grows every frame and reaches 1 when the scaled elapsed time reaches the
         // duration. From then on, Lerp lands exactly on the end values.
         m_ratio = m_elapsedTime / m_durationTransition;
-        m_newPosCamera = Vector3.Lerp(m_newPosCamera, m_endPosTransition, m_ratio);
+        m_newPosCamera = Vector3.Lerp(m_newPosCamera, ClamVectorInBoundaries(m_endPosTransition), m_ratio);
         m_distanceZ = Mathf.Lerp(m_distanceZ, m_targetedDistanceZ, m_ratio);
         m_newPosCamera.z = m_distanceZ;
         transform.position = ClamVectorInBoundaries(m_newPosCamera);

@@ -322,6 +322,17 @@ public class WorldTests
     }
 
     [Fact]
+    public void Camera_FlightFromFarOut_EndsOverItsTarget()
+    {
+        Play(); // the camera starts at the far limit
+        Host.DoubleClick(12.5f, 2.5f); // the Kitchen
+        Engine.Run(3);
+        Near(12.5f, Cam.position.x);
+        Near(2.5f, Cam.position.y);
+        Near(MainCam.ZoomDistanceMin, Cam.position.z);
+    }
+
+    [Fact]
     public void Camera_ZoomStopsAtItsLimits()
     {
         Play();
