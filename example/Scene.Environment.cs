@@ -113,13 +113,13 @@ public static partial class Scene
             "m_sortingLayer", "Background", "m_numberCloudToSpawnOnStart", new Vector2(0, 0), "m_duration", new Vector2(10, 25));
     }
 
-    /// <summary>The boat on a two-node rail that it runs there and back (yoyo), one way per B.</summary>
+    /// <summary>The boat on a two-node rail that it runs once from start to end, the whole trip per B.</summary>
     static void LayoutBoat()
     {
         var rail = New("BoatRail");
         var start = New("BoatNodeStart", rail.transform, -35, -1);
         New("BoatNodeEnd", rail.transform, 15, -1);
-        var railComponent = Add<Rail>(rail, "m_baseNode", start, "m_railModeType", E_RailModeType.Mode_Yoyo,
+        var railComponent = Add<Rail>(rail, "m_baseNode", start, "m_railModeType", E_RailModeType.Mode_1Cycle,
             "m_nodes", rail.GetComponentsInChildren<Transform>().Skip(1).Select(t => Add<NodeRail>(t.gameObject)).ToList());
 
         var boat = New("Boat", null, -35, -1);

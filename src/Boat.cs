@@ -64,6 +64,7 @@ public class Boat : MonoBehaviour
     {
         // Pressing B mid-trip restarts from the rail start rather than resuming.
         m_ratio = 0f;
+        m_rail.ResetRail();
         m_hasFinishTravel = false;
         SetModeTravel();
     }

@@ -309,7 +309,7 @@ public class WorldTests
     // ---------------------------------------------------------------- the rules they rest on
 
     [Fact]
-    public void Boat_RunsItsYoyoRail_OneWayPerB()
+    public void Boat_EachBRunsTheTripFromTheStartAgain()
     {
         Play();
         var boat = Find("Boat").transform;
@@ -317,8 +317,10 @@ public class WorldTests
         Engine.Run(9);
         Near(15, boat.position.x);
         Host.Key(KeyCode.B);
-        Engine.Run(9);
-        Near(-35, boat.position.x);
+        Engine.Run(1);
+        Assert.InRange(boat.position.x, -34, -25);
+        Engine.Run(8);
+        Near(15, boat.position.x);
     }
 
     [Fact]
