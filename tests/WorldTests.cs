@@ -309,7 +309,7 @@ public class WorldTests
     // ---------------------------------------------------------------- the rules they rest on
 
     [Fact]
-    public void Boat_RunsItsYoyoRail_OneWayPerB()
+    public void Boat_EachBRunsTheTripFromTheStartAgain()
     {
         Play();
         var boat = Find("Boat").transform;
@@ -317,8 +317,21 @@ public class WorldTests
         Engine.Run(9);
         Near(15, boat.position.x);
         Host.Key(KeyCode.B);
-        Engine.Run(9);
-        Near(-35, boat.position.x);
+        Engine.Run(1);
+        Assert.InRange(boat.position.x, -34, -25);
+        Engine.Run(8);
+        Near(15, boat.position.x);
+    }
+
+    [Fact]
+    public void Camera_FlightFromFarOut_EndsOverItsTarget()
+    {
+        Play(); // the camera starts at the far limit
+        Host.DoubleClick(12.5f, 2.5f); // the Kitchen
+        Engine.Run(3);
+        Near(12.5f, Cam.position.x);
+        Near(2.5f, Cam.position.y);
+        Near(MainCam.ZoomDistanceMin, Cam.position.z);
     }
 
     [Fact]
