@@ -88,7 +88,8 @@ public class PlayerController : MonoBehaviour
 
     private void OnDestroy()
     {
-        _instance = null;
+        if (this == _instance)
+            _instance = null;
     }
 
     /// <summary>

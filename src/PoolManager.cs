@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class PoolManager : MonoBehaviour
@@ -27,17 +28,18 @@ public class PoolManager : MonoBehaviour
         else
         {
             _instance = this;
-            if (m_poolData)
+            if (!m_poolData)
             {
-                // The loaded asset is discarded, so m_poolData stays the inspector value.
-                Resources.Load<SO_PoolData>("Pooling/PoolData.asset");
+                // Without an inspector value, the pool data comes from Resources.
+                m_poolData = Resources.Load<SO_PoolData>("Pooling/PoolData");
             }
             InitPool();
         }
     }
     private void OnDestroy()
     {
-        _instance = null;
+        if (this == _instance)
+            _instance = null;
     }
 
     /// <summary>
@@ -128,6 +130,7 @@ public class PoolManager : MonoBehaviour
     }
     public static void DisposeObject(GameObject obj, E_PoolEnum key)
     {
+        m_poolObjectsUsed[key] = new Queue<GameObject>(m_poolObjectsUsed[key].Where(used => used != obj));
         m_poolAvailable[key].Enqueue(obj);
     }
 }

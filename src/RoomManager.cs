@@ -145,12 +145,14 @@ public class RoomManager : MonoBehaviour
     }
     private void OnDestroy()
     {
-        m_instance = null;
+        if (this == m_instance)
+            m_instance = null;
     }
     private void Start()
     {
         // One grid layer per E_SurvivalWayType value, each m_sizeX by m_sizeY cells all starting
         // null.
+        m_emplacement.Clear();
         for (int z = 0; z < Enum.GetValues(typeof(E_SurvivalWayType)).Length; z++)
         {
             m_emplacement.Add(new List<List<Room>>());

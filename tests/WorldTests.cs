@@ -74,6 +74,11 @@ public class WorldTests
         Same(Scene.SunTints[0], Light("Sun").color);
         Same(Color.white, Scene.Landscape.color);
         Assert.IsType<ClassicController>(Controller.m_CurrentController);
+
+        // A second manager goes at once and leaves the first one in place.
+        var (pools, rooms, player) = (PoolManager.Instance, RoomManager.m_instance, PlayerController.Instance);
+        foreach (var type in new[] { typeof(PoolManager), typeof(RoomManager), typeof(PlayerController) }) Object.DestroyImmediate(new GameObject("Copy", type));
+        Assert.Equal((pools, rooms, player), (PoolManager.Instance, RoomManager.m_instance, PlayerController.Instance));
     }
 
     [Fact]
