@@ -70,13 +70,13 @@ public class FloatingResources : LinearObject, IInteractable
     }
 
     /// <summary>
-    /// The sine offset is added every frame, not set, so position keeps accumulating; e.g.
-    /// amplitude 1 adds up to one unit per frame.
+    /// Each frame adds the change of the sine offset since the last frame, so the object bobs
+    /// within the amplitude while it drifts.
     /// </summary>
     protected override void Update()
     {
         m_newPosBobble = m_startPos;
-        m_newPosBobble.y = m_amplitudeSinus * Mathf.Sin(Time.time * m_frequenceSinus);
+        m_newPosBobble.y = m_amplitudeSinus * (Mathf.Sin(Time.time * m_frequenceSinus) - Mathf.Sin((Time.time - Time.deltaTime) * m_frequenceSinus));
         this.transform.position += m_newPosBobble;
 
         // Rotation swings between minus and plus m_amplitudeSinusRotation degrees around Z.

@@ -240,9 +240,11 @@ public class WorldTests
         Assert.NotEmpty(wood);
         var cloudX = clouds.Select(c => c.transform.position.x).ToList();
         var woodX = wood.Select(c => c.transform.position.x).ToList();
-        Engine.Run(1);
+        var woodY = new List<float>();
+        for (int i = 0; i < 50; i++) { Engine.Step(); woodY.Add(wood[0].transform.position.y); }
         Assert.All(clouds.Zip(cloudX), c => Assert.True(c.First.transform.position.x < c.Second));
         Assert.All(wood.Zip(woodX), w => Assert.True(w.First.transform.position.x > w.Second));
+        Assert.InRange(woodY.Max() - woodY.Min(), 0.001f, 0.04f); // the wood bobs within its amplitude, 0.02
 
         // Off their range the drifting things go back to their pool.
         foreach (var (item, pool, pastEdge) in new (GameObject, E_PoolEnum, System.Func<float, bool>)[]
