@@ -26,6 +26,8 @@ public class PerspectiveSafeZone : MonoBehaviour
         set
         {
             m_viewHeight = value;
+            // The camera's field of view is fitted so that the view at z = 0 is this high.
+            Camera.fieldOfView = 2 * Mathf.Atan2(value * 0.5f, -Camera.transform.position.z) * Mathf.Rad2Deg;
             UpdateViewWidth();
         }
     }

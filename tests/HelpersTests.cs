@@ -106,6 +106,9 @@ public class MotionTests
         zone.transform.position = new Vector3(0, 0, -20);
         zone.Camera.fieldOfView = 90;
         Assert.Equal(40 * 16f / 9f, zone.Width, 3);
+        zone.Height = 12; // fits the field of view
+        Assert.Equal(12 * 16f / 9f, zone.Width, 3);
+        Assert.Equal(12, zone.Height, 3);
     }
 
     [Theory]
