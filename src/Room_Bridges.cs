@@ -23,15 +23,17 @@ public class Room_Bridges :Room_Component
     {
         // Ray length covers half this room, half of a same-width neighbour, plus
         // m_distanceBridgeCheck cells of gap.
-        float length = m_room.RoomSizeUnit.x / 2 + m_room.RoomSizeUnit.x / 2 + RoomManager.cellSize * m_distanceBridgeCheck;
+        float length = m_room.RoomSizeUnit.x / 2f * RoomManager.cellSize + m_room.RoomSizeUnit.x / 2f * RoomManager.cellSize + RoomManager.cellSize * m_distanceBridgeCheck;
         E_SurvivalWayType survivalWay = m_room.SurvivalWay;
 
         for (int i = 0; i < m_room.RoomSizeUnit.y; i++)
         {
-            // The probe cell sits one unit past this room's edge on the given side; the loop index
-            // i does not change it, so every row checks the same cell.
+            // Row i's centre: half the width along x, i cells plus half a cell up. The probe cell
+            // sits one unit past this room's edge on the given side, in that row.
+            var rowCenter = transform.position + Vector3.right * (m_room.RoomSizeUnit.x / 2f) * RoomManager.cellSize +
+                            Vector3.up * i * RoomManager.cellSize + Vector3.up * RoomManager.halfCellSize;
             Vector2Int cellToCheck = Grid.Instance.GetIndexCellByPosition(
-                m_room.CenterPosition + direction * (m_room.RoomSizeUnit.x) / 2f * RoomManager.cellSize + direction);
+                rowCenter + direction * (m_room.RoomSizeUnit.x) / 2f * RoomManager.cellSize + direction);
 
             // An occupied adjacent cell means the rooms touch and no bridge is needed.
             if (RoomManager.GetEmplacementFilled((int)m_room.SurvivalWay, cellToCheck.x, cellToCheck.y) != null)
@@ -39,7 +41,7 @@ public class Room_Bridges :Room_Component
                 continue;
             }
 
-            m_hit2D = Physics2D.Raycast(m_room.CenterPosition, direction, length, RoomManager.layerMaskInteractable);
+            m_hit2D = Physics2D.Raycast(rowCenter, direction, length, RoomManager.layerMaskInteractable);
 
             if (m_hit2D.collider != null && m_hit2D.collider.GetComponent<Room>() != null)
             {
