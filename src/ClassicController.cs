@@ -29,10 +29,12 @@ public class ClassicController : Controller
         {
             m_interactableTouch = m_currentHit2D.transform.GetComponent<IInteractable>();
 
-            // A collider with no interactable leaves the previous target hovered, with no OnExit
-            // sent.
+            // A collider with no interactable ends the previous target's hover.
             if (m_interactableTouch == null)
+            {
+                PointerExitTarget();
                 return;
+            }
 
             //If Hover ANOTHER Interactable
 

@@ -38,7 +38,10 @@ public class ConstructionController : Controller
             m_interactableTouch = m_hit2D.transform.GetComponent<IInteractable>();
 
             if (m_interactableTouch == null)
+            {
+                PointerExitTarget();
                 return;
+            }
 
             //If Hover ANOTHER Interactable
             if (m_interactableTouch != null && m_lastInteractableRayCasted != m_interactableTouch)
