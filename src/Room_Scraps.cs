@@ -83,11 +83,11 @@ public class Room_Scraps : Room_Component
                     };
                 }
 
-                // Random.Range with int arguments excludes the maximum, so for two objects this
-                // always picks index 0, this room's own scrap.
+                // Random.Range with int arguments excludes the maximum, so either scrap may be
+                // picked.
                 for (int j = 0; j < objectCheck.Count; j++)
                 {
-                    objectCheck[Random.Range(0, objectCheck.Count - 1)].SetActive(false);
+                    objectCheck[Random.Range(0, objectCheck.Count)].SetActive(false);
                 }
             }
         }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[CreateAssetMenu(fileName = "SpringShakeData", menuName = "Effect/Shake/Spring Shake Data", order = 1)]
+[CreateAssetMenu(fileName = "ShakeData", menuName = "Effect/Shake/Shake Data", order = 1)]
 public class ShakeData : ScriptableObject
 {
     /// <summary>
