@@ -111,7 +111,7 @@ public class EmplacementTests
     {
         Engine.Reset(); Engine.ThrowExceptions = true;
         var first = Slot(Vector3.zero);
-        var second = Slot(new Vector3(4, 0, 0));
+        var second = Object.Instantiate(Slot(new Vector3(4, 0, 0))); // as built: no OnValidate on the copy
         var occ = Occ(Color.red, new Vector3(-5, 0, 0));
         first.Fill(occ);
         second.Fill(occ);
@@ -119,6 +119,9 @@ public class EmplacementTests
         Assert.Equal(Color.white, Tint(first));
         Assert.Same(second, occ.Emplacement);
         Near(new Vector3(4, 0, 0), occ.transform.position);
+        Assert.Equal(Color.red, Tint(second));
+        second.Empty();
+        Assert.Equal(Color.white, Tint(second));
     }
 
     [Fact]

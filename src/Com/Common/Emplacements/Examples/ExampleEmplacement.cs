@@ -8,6 +8,7 @@ namespace Com.Common.Emplacements.Examples
     [RequireComponent(typeof(SpriteRenderer))]
     public class ExampleEmplacement : Emplacement<Color>
     {
+        [SerializeField, HideInInspector]
         private SpriteRenderer m_Renderer;
 
         public override void DoEmpty()
@@ -30,8 +31,8 @@ namespace Com.Common.Emplacements.Examples
         }
 
         /// <summary>
-        /// Renderer is cached in the editor; this field is not serialized, so it must be re-cached
-        /// at runtime for DoFill and DoEmpty.
+        /// Renderer is cached in the editor; the field is serialized, so DoFill and DoEmpty have it
+        /// at runtime.
         /// </summary>
         private void OnValidate()
         {
