@@ -3,9 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Com.Common.ActionHandling;
 using Com.Common.Emplacements.Examples;
+using Com.Common.LayerHandling;
 using Com.Common.StateMachines.Class;
 using Com.Common.StateMachines.Class.States;
+using Com.Diluvian.EmplacementHandling;
 using UnityEngine;
+using UnityEngine.Rendering;
 using Xunit;
 using static Kit;
 using SC = Com.Common.StateMachines.Scriptables;
@@ -28,6 +31,8 @@ public static class Kit
     public static void Steps(int n) { for (int i = 0; i < n; i++) Engine.Step(); }
     public static void Near(Vector3 e, Vector3 a) => Assert.True(Vector3.Distance(e, a) < 1e-3f, $"expected {e}, got {a}");
 }
+
+public class Walker : EmplacementHandler { public override Actor GetActor() => null; }
 
 public class EmplacementTests
 {
@@ -63,6 +68,12 @@ public class EmplacementTests
         Assert.Empty(box.Occupants);
         Assert.Equal(Color.white, Tint(slot));
         Near(new Vector3(-5, 0, 0), occ.transform.position);
+
+        // A built handler going to an inside slot takes the inside sorting layer.
+        var walker = Object.Instantiate(Add<Walker>(new GameObject("walker", typeof(SortingGroup)), "m_Layer", E_LayerType.Character));
+        walker.AddEmplacement(E_EmplacementType.Working, Add<ExampleEmplacement>(new GameObject("in"), "m_IsInside", true));
+        walker.GoToEmplacement(E_EmplacementType.Working);
+        Assert.Equal("Character_Inside", walker.GetComponent<SortingGroup>().sortingLayerName);
     }
 
     [Theory]

@@ -9,7 +9,7 @@ namespace Com.Common.LayerHandling
 	{
 		[SerializeField] private E_LayerType m_Layer;
 
-		protected UnityEngine.Rendering.SortingGroup m_SortingGroup;
+		[SerializeField, HideInInspector] protected UnityEngine.Rendering.SortingGroup m_SortingGroup;
 
 		protected int m_OutsideLayer;
 		protected int m_InsideLayer;
