@@ -1,6 +1,7 @@
 // J24..J27: emplacements, action handling, state machines, serializable dictionary.
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Com.Common.ActionHandling;
 using Com.Common.Emplacements.Examples;
 using Com.Common.LayerHandling;
@@ -262,6 +263,7 @@ public class StateMachineTests
         public override void Tick() => log.Add(n + "~");
         public override void ExitState() => log.Add(n + "<");
     }
+    static void RaiseExit(State s) => ((System.Action)typeof(State).GetField("OnExitCondition", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(s))?.Invoke();
 
     [Fact]
     public void J26_StateMachine_TicksOnlyItsCurrentState_AndCallsBackWhenItExits()
@@ -276,6 +278,14 @@ public class StateMachineTests
         sm.ExitState();
         Engine.Step();
         Assert.Equal(new[] { "A>", "A~", "A<", "B>", "B~", "B<", "B done" }, log);
+
+        log.Clear(); // a state entered again after another exits once on its own condition
+        var a = new Rec(sm, log, "A");
+        sm.EnterState(a);
+        sm.EnterState(new Rec(sm, log, "B"));
+        sm.EnterState(a);
+        RaiseExit(a);
+        Assert.Equal(new[] { "A>", "A<", "B>", "B<", "A>", "A<", "A done" }, log);
     }
 
     [Fact]

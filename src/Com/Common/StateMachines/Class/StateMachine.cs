@@ -17,6 +17,7 @@ namespace Com.Common.StateMachines.Class
 		/// </summary>
 		public virtual void EnterState(State state)
 		{
+			if (m_CurrentState != null) { m_CurrentState.OnExitCondition -= ExitState; }
 			m_CurrentState?.ExitState();
 
 			m_CurrentState = state;
