@@ -305,6 +305,14 @@ public class StateMachineTests
         handler.EnterSubstate(new S_Void(sm, () => log.Add("idle done")));
         handler.ExitSubstate();
         Assert.Equal(new[] { "A>", "A~", "A<", "B>", "B~", "B<", "B done", "idle done" }, log);
+
+        log.Clear();
+        var a = new Rec(sm, log, "A");
+        handler.EnterSubstate(a);
+        handler.EnterSubstate(new Rec(sm, log, "B"));
+        handler.EnterSubstate(a);
+        RaiseExit(a);
+        Assert.Equal(new[] { "A>", "A<", "B>", "B<", "A>", "A<", "A done" }, log);
     }
 
     [Fact]

@@ -19,11 +19,12 @@ namespace Com.Common.StateMachines.Class
 		}
 
 		/// <summary>
-		/// Replacing a substate this way calls its ExitState but skips its callback and leaves its
-		/// exit subscription.
+		/// Replacing a substate this way drops its exit subscription and calls its ExitState but
+		/// skips its callback.
 		/// </summary>
 		public void EnterSubstate(State state)
 		{
+			if (m_CurrentSubState != null) { m_CurrentSubState.OnExitCondition -= ExitSubstate; }
 			m_CurrentSubState?.ExitState();
 
 			m_CurrentSubState = state;
