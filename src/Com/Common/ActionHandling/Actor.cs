@@ -32,13 +32,14 @@ namespace Com.Common.ActionHandling
 
         #region Behaviour Handling
         /// <summary>
-        /// Activating clears the map without deactivating or destroying existing clones, so calling
-        /// it twice in a row leaks them.
+        /// Activating first deactivates and destroys existing clones, so calling it twice in a row
+        /// leaks none.
         /// </summary>
         public void ActivateBehaviors(bool activate)
         {
             if (activate)
             {
+                ActivateBehaviors(false);
                 m_CurrentBehaviours.Clear();
 
                 for (int i = 0; i < m_Behaviours.Length; i++)
