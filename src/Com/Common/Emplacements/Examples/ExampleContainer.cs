@@ -19,23 +19,23 @@ namespace Com.Common.Emplacements.Examples
 
         /// <summary>
         /// OnEmpty fires before the child clears, so the count still includes the leaving occupant;
-        /// the last occupant leaving keeps the count at one here.
+        /// the last occupant leaving sees a count of one here.
         /// </summary>
         protected override void DoEmptyEmplacement(Emplacement<Color> emplacement)
         {
             Debug.Log($"Empty {emplacement.name} from {emplacement.Occupant.name}");
-            if (Occupants.Count < 1)
+            if (Occupants.Count <= 1)
                 m_renderer.color = Color.black;
         }
 
         /// <summary>
-        /// DoFillEmplacement runs before the occupant is added to Occupants, so the first fill sees
-        /// a count of zero.
+        /// DoFillEmplacement runs before the occupant is added to Occupants, so it is counted here
+        /// by adding one.
         /// </summary>
         protected override void DoFillEmplacement(Emplacement<Color> emplacement)
         {
             Debug.Log($"Fill {emplacement.name} with {emplacement.Occupant.name}");
-            if (Occupants.Count >= 1)
+            if (Occupants.Count + 1 >= 1)
                 m_renderer.color = Color.white;
         }
     } 
