@@ -22,6 +22,7 @@ namespace Com.Common.GUI
 
 		public void SetValue(float value)
 		{
+			m_Value = value;
 			SetValue(value.ToString());
 		}
 	}
