@@ -15,9 +15,9 @@ namespace Com.Common.Emplacements.Examples
         private SpriteRenderer m_Renderer;
 
         /// <summary>
-        /// Captured only in OnValidate; it is not serialized, so it holds its default outside the
-        /// editor session.
+        /// Captured only in OnValidate; it is serialized, so a built occupant still exits to it.
         /// </summary>
+        [SerializeField, HideInInspector]
         private Vector3 origin;
 
         /// <summary>
