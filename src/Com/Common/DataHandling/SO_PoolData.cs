@@ -56,17 +56,17 @@ namespace Com.Common.DataHandling
         }
 
         /// <summary>
-        /// A ScriptableObject's Awake runs when the asset loads, so the model must already be
-        /// assigned then.
+        /// A ScriptableObject's Awake runs when the asset loads, possibly before a model is
+        /// assigned; OnValidate takes it again then.
         /// </summary>
         private void Awake()
         {
-            m_ComponentModel = m_Model.GetComponent<T>();
+            m_ComponentModel = m_Model ? m_Model.GetComponent<T>() : null;
         }
 
         /// <summary>
         /// Rejects a model lacking T at edit time by clearing the field, so Create fails instead of
-        /// returning a null component.
+        /// returning a null component; then takes the component model of the model kept.
         /// </summary>
         private void OnValidate()
         {
@@ -75,6 +75,7 @@ namespace Com.Common.DataHandling
                 Debug.LogError($"Poolable must contain {typeof(T)} in order to work");
                 m_Model = null;
             }
+            m_ComponentModel = m_Model ? m_Model.GetComponent<T>() : null;
         }
     } 
 }
