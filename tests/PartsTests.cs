@@ -1,11 +1,15 @@
 // J24..J27: emplacements, action handling, state machines, serializable dictionary.
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Com.Common.ActionHandling;
 using Com.Common.Emplacements.Examples;
+using Com.Common.LayerHandling;
 using Com.Common.StateMachines.Class;
 using Com.Common.StateMachines.Class.States;
+using Com.Diluvian.EmplacementHandling;
 using UnityEngine;
+using UnityEngine.Rendering;
 using Xunit;
 using static Kit;
 using SC = Com.Common.StateMachines.Scriptables;
@@ -28,6 +32,8 @@ public static class Kit
     public static void Steps(int n) { for (int i = 0; i < n; i++) Engine.Step(); }
     public static void Near(Vector3 e, Vector3 a) => Assert.True(Vector3.Distance(e, a) < 1e-3f, $"expected {e}, got {a}");
 }
+
+public class Walker : EmplacementHandler { public override Actor GetActor() => null; }
 
 public class EmplacementTests
 {
@@ -63,6 +69,12 @@ public class EmplacementTests
         Assert.Empty(box.Occupants);
         Assert.Equal(Color.white, Tint(slot));
         Near(new Vector3(-5, 0, 0), occ.transform.position);
+
+        // A built handler going to an inside slot takes the inside sorting layer.
+        var walker = Object.Instantiate(Add<Walker>(new GameObject("walker", typeof(SortingGroup)), "m_Layer", E_LayerType.Character));
+        walker.AddEmplacement(E_EmplacementType.Working, Add<ExampleEmplacement>(new GameObject("in"), "m_IsInside", true));
+        walker.GoToEmplacement(E_EmplacementType.Working);
+        Assert.Equal("Character_Inside", walker.GetComponent<SortingGroup>().sortingLayerName);
     }
 
     [Theory]
@@ -111,7 +123,7 @@ public class EmplacementTests
     {
         Engine.Reset(); Engine.ThrowExceptions = true;
         var first = Slot(Vector3.zero);
-        var second = Slot(new Vector3(4, 0, 0));
+        var second = Object.Instantiate(Slot(new Vector3(4, 0, 0))); // as built: no OnValidate on the copy
         var occ = Occ(Color.red, new Vector3(-5, 0, 0));
         first.Fill(occ);
         second.Fill(occ);
@@ -119,6 +131,9 @@ public class EmplacementTests
         Assert.Equal(Color.white, Tint(first));
         Assert.Same(second, occ.Emplacement);
         Near(new Vector3(4, 0, 0), occ.transform.position);
+        Assert.Equal(Color.red, Tint(second));
+        second.Empty();
+        Assert.Equal(Color.white, Tint(second));
     }
 
     [Fact]
@@ -248,6 +263,7 @@ public class StateMachineTests
         public override void Tick() => log.Add(n + "~");
         public override void ExitState() => log.Add(n + "<");
     }
+    static void RaiseExit(State s) => ((System.Action)typeof(State).GetField("OnExitCondition", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(s))?.Invoke();
 
     [Fact]
     public void J26_StateMachine_TicksOnlyItsCurrentState_AndCallsBackWhenItExits()
@@ -262,6 +278,14 @@ public class StateMachineTests
         sm.ExitState();
         Engine.Step();
         Assert.Equal(new[] { "A>", "A~", "A<", "B>", "B~", "B<", "B done" }, log);
+
+        log.Clear(); // a state entered again after another exits once on its own condition
+        var a = new Rec(sm, log, "A");
+        sm.EnterState(a);
+        sm.EnterState(new Rec(sm, log, "B"));
+        sm.EnterState(a);
+        RaiseExit(a);
+        Assert.Equal(new[] { "A>", "A<", "B>", "B<", "A>", "A<", "A done" }, log);
     }
 
     [Fact]
@@ -281,6 +305,14 @@ public class StateMachineTests
         handler.EnterSubstate(new S_Void(sm, () => log.Add("idle done")));
         handler.ExitSubstate();
         Assert.Equal(new[] { "A>", "A~", "A<", "B>", "B~", "B<", "B done", "idle done" }, log);
+
+        log.Clear();
+        var a = new Rec(sm, log, "A");
+        handler.EnterSubstate(a);
+        handler.EnterSubstate(new Rec(sm, log, "B"));
+        handler.EnterSubstate(a);
+        RaiseExit(a);
+        Assert.Equal(new[] { "A>", "A<", "B>", "B<", "A>", "A<", "A done" }, log);
     }
 
     [Fact]
