@@ -389,6 +389,10 @@ public class CharactersTests
         skin.Animator.SetTrigger("-");
         build.DoAction(e);
         Assert.Equal("-", skin.Animator.LastTrigger); // no change, no trigger
+        e.GetComponent<CharacterRenderer>().SetSpecies(e.CurrentSpecies); // a new skin starts idle
+        skin = Skin(e);
+        build.DoAction(e);
+        Assert.Equal("Build", skin.Animator.LastTrigger);
 
         var toWork = Action<SO_TryGoToEmplacement>("m_DestinationType", E_EmplacementType.Working, "m_OnTrueActions", new SO_ActionHandler[0],
             "m_OnFalseActions", new SO_ActionHandler[] { Action<SO_SetCharacterState>("m_State", E_CharacterState.Walk) });

@@ -104,6 +104,7 @@ namespace Com.Diluvian.CharacterHandling
             ClearRenderer();
             m_Renderer = GameManager.CreateSpeciesRenderer(species, transform);
             m_SortingGroup = m_Renderer.GetComponent<SortingGroup>();
+            m_CurrentState = E_CharacterState.Idle;
         }
 
         public override ActionHandling.Actors.Exileds.Characters.CharacterActor GetGenericActor()
