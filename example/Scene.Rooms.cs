@@ -54,7 +54,8 @@ public static partial class Scene
         item.tag = "Resource";
         item.layer = LayerResource;
         Box(item, 1.5f, 1.5f);
-        Add<ResourceItem>(item, "m_Renderer", Add<SpriteRenderer>(item));
+        Add<SpriteRenderer>(item);
+        Add<ResourceItem>(item);
         Pool(E_PoolEnum.ResourceItem, item, 8);
         Effect(E_PoolEnum.FX_Build, null, 1f, false, 4);
         Effect(E_PoolEnum.FX_Storage, "StorageHighlight", 1f, true, 3);

@@ -77,6 +77,10 @@ namespace Com.Diluvian.ResourceHandling
         {
             base.OnValidate();
             
+            if (!m_Renderer)
+            {
+                m_Renderer = GetComponent<SpriteRenderer>();
+            }
             if (!m_PoolObject)
             {
                 m_PoolObject = GetComponent<PoolObject>();
