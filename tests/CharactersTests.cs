@@ -500,6 +500,18 @@ public class CharactersTests
         Assert.True(trader.IsGiving);
         Action<Com.Diluvian.TradeHandling.Actions.SO_CancelTrade>().DoAction(e);
         Assert.False(trader.IsGiving);
+
+        // A grant or a cancel that asks again keeps the new ask and its callbacks.
+        int cancels = 0;
+        System.Action<Trader> askAgain = t => t.RequestResource(E_ResourceType.Wood, null, _ => cancels++);
+        trader.RequestResource(E_ResourceType.None, askAgain);
+        trader.CancelRequest();
+        Assert.Equal(1, cancels);
+        trader.RequestResource(E_ResourceType.Wood, null, askAgain);
+        trader.CancelRequest();
+        Assert.True(trader.IsAsking);
+        trader.CancelRequest();
+        Assert.Equal(2, cancels);
     }
 
     [Theory]

@@ -40,14 +40,15 @@ namespace Com.Diluvian.TradeHandling
             m_CancelCallback = null;
         }
         /// <summary>
-        /// Deactivates the dispatcher before invoking the callback, then clears the callbacks. A
-        /// callback that starts a new request has that request's callbacks wiped by ClearCallbacks.
+        /// Deactivates the dispatcher and clears the callbacks before invoking the callback, so a
+        /// callback that starts a new request keeps that request's callbacks.
         /// </summary>
         private void GrantRequest()
         {
             m_ResourceDispatcher.SetActive(false);
-            m_RequestCallback?.Invoke(this);
+            var requestCallback = m_RequestCallback;
             ClearCallbacks();
+            requestCallback?.Invoke(this);
         }
 
         public void GiveResource(Common.Emplacements.Occupant<I_ResourceHandler> resource)
@@ -84,16 +85,17 @@ namespace Com.Diluvian.TradeHandling
             }
         }
         /// <summary>
-        /// Invokes the cancel callback before clearing it, then hides the dispatcher and notifies
-        /// behaviours.
+        /// Clears the callbacks, hides the dispatcher and notifies behaviours before invoking the
+        /// cancel callback, so a cancel callback that starts a new request keeps it asking.
         /// </summary>
         public void CancelRequest()
         {
-            m_CancelCallback?.Invoke(this);
+            var cancelCallback = m_CancelCallback;
             ClearCallbacks();
 
             m_ResourceDispatcher.SetActive(false);
             m_OnRequestCancelled?.Invoke();
+            cancelCallback?.Invoke(this);
         }
         #endregion
 
