@@ -167,6 +167,8 @@ public class RoomsTests
     {
         Play();
         PassDay();
+        Engine.Find("Village").AddComponent<Com.Diluvian.Villages.Village>(); // a duplicate goes at once
+        Engine.Step();
         var kitchen = Room(E_RoomType.Kitchen);
         kitchen.HitRoom();
         kitchen.HitRoom(); // as the wave hits it: a completed room leaves debris

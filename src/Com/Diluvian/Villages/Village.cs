@@ -129,9 +129,10 @@ namespace Com.Diluvian.Villages
 
         private void OnDestroy()
         {
-            if (this == _instance) { _instance = null; }
-            // Subscribed only by the instance itself, yet any destroyed duplicate unsubscribes and
-            // clears the shared dictionary.
+            if (this != _instance) { return; }
+            _instance = null;
+            // Only the instance itself subscribed, so a destroyed duplicate leaves the subscription
+            // and the shared dictionary alone.
             Room.OnRoomCreated -= Room_OnRoomCreated;
             m_Rooms.Clear();
             m_Rooms = null;
