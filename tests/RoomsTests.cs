@@ -220,6 +220,9 @@ public class RoomsTests
             Assert.Empty(Buttons(E_PoolEnum.Button_UpgradeRoom));
             kitchen.ExecuteRoomAction();
             Assert.Equal(E_RoomState.Upgrading, kitchen.CurrentState);
+            Host.Point(12.5f, 2.5f); // its panel shows the build steps, not the work
+            var info = Engine.Find("RoomInfo").GetComponent<UI_RoomInfo>();
+            Assert.Equal((true, false, false), (Ui(info, "m_Room_Buildstep").activeSelf, Ui(info, "m_Room_Yield").activeSelf, Ui(info, "m_Room_Cost").activeSelf));
             kitchen.ExecuteRoomAction();
             Assert.Equal((E_RoomState.Completed, level, level + 1), (kitchen.CurrentState, kitchen.CurrentUpgradeIndex, kitchen.LifePoints));
             Assert.Equal(new[] { 0, 1 }.Select(i => i == level), new[] { 0, 1 }.Select(i => Shown(kitchen, "Level" + i))); // the last level has no visual

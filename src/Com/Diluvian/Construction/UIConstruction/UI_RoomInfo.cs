@@ -94,8 +94,8 @@ namespace Com.Diluvian.Construction.UIConstruction
                 m_Room_Name.Text = room.CurrentData.GetName();
                 m_Room_Type.Sprite = room.CurrentData.GetUISprite();
 
-                // This branch and the state branch below both run, so a page can be filled twice;
-                // the state check runs last and decides what stays visible.
+                // This branch's page is cleared again before the state branch below, so the state
+                // check alone decides what stays visible.
                 if (room.HasFinishBuild)
                 {
                     ShowWorkingPage(activationValue, room);
@@ -107,6 +107,7 @@ namespace Com.Diluvian.Construction.UIConstruction
 
                 UpdateLifePoint(room.MaxLifePoint, room.LifePoints);
                 UpdateUpgrade(room.CurrentUpgradeIndex);
+                ClearPage();
                 if (room.CurrentState == Com.Diluvian.Rooms.E_RoomState.Completed)
                 {
                     ShowWorkingPage(activationValue, room);
