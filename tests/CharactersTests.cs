@@ -191,6 +191,10 @@ public class CharactersTests
         Assert.True(Shown("BookRenderer"));
         Assert.Equal("LodgmentIcon", Image("Character_CurrentRoom"));
         Assert.Equal("BuildingActivity", Image("Character_CurrentActivity"));
+
+        Object.Destroy(Engine.Find("Book").GetComponent<Com.Diluvian.Construction.UIConstruction.UI_Description>()); // no page listens
+        Host.Point(-30, 30);
+        Host.Point(e.transform.position.x, e.transform.position.y + 2); // hovering still goes
     }
 
     [Fact]

@@ -132,8 +132,7 @@ namespace Com.Diluvian.ActionHandling.Actors.Exileds.Characters
 		{
 			if(this != m_LockedCharacter)
 			{
-				// Raised without a null check, unlike OnExit.
-				OnHoverCharacter.Invoke(this,true);
+				OnHoverCharacter?.Invoke(this, true);
 			}
 		}
 		public void OnClick()
