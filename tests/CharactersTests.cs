@@ -486,6 +486,12 @@ public class CharactersTests
         Assert.Equal(granted, called);
         Assert.Equal(!granted, trader.IsAsking);
         Assert.Equal(granted ? E_MoraleState.Happy : E_MoraleState.Neutral, e.GetComponent<MoraleRenderer>().CurrentMorale.GetMorale());
+
+        trader.CancelRequest(); // a worker whose room yields nothing asks for None
+        e.CurrentRoom = Scene.RoomDatas[E_RoomType.Lighthouse];
+        Action<Com.Diluvian.WorkHandling.Requests.SO_RequestProductionCost>("m_OnRequestGrantedActions", new SO_ActionHandler[] { Alter(true) }).DoAction(e);
+        Assert.False(trader.IsAsking);
+        Assert.Equal(E_MoraleState.Happy, e.GetComponent<MoraleRenderer>().CurrentMorale.GetMorale());
     }
 
     [Fact]

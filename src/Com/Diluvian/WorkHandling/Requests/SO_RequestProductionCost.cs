@@ -15,7 +15,7 @@ namespace Com.Diluvian.WorkHandling.Requests
         {
             I_ResourceHandler yield = component.GetActor().CurrentRoom.GetYield();
 
-            if (yield.GetLevel() > 0)
+            if (yield != null && yield.GetLevel() > 0)
             {
                 return yield.GetResourceType();
             }
