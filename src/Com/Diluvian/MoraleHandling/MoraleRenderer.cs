@@ -70,6 +70,7 @@ namespace Com.Diluvian.MoraleHandling
             else
             {
                 m_CurrentMorale.OnValueChange -= MoraleHandler_OnValueChange;
+                Destroy(m_CurrentMorale);
                 m_CurrentMorale = null;
             }
         }
