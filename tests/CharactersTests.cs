@@ -191,6 +191,10 @@ public class CharactersTests
         Assert.True(Shown("BookRenderer"));
         Assert.Equal("LodgmentIcon", Image("Character_CurrentRoom"));
         Assert.Equal("BuildingActivity", Image("Character_CurrentActivity"));
+
+        Object.Destroy(Engine.Find("Book").GetComponent<Com.Diluvian.Construction.UIConstruction.UI_Description>()); // no page listens
+        Host.Point(-30, 30);
+        Host.Point(e.transform.position.x, e.transform.position.y + 2); // hovering still goes
     }
 
     [Fact]
@@ -389,6 +393,10 @@ public class CharactersTests
         skin.Animator.SetTrigger("-");
         build.DoAction(e);
         Assert.Equal("-", skin.Animator.LastTrigger); // no change, no trigger
+        e.GetComponent<CharacterRenderer>().SetSpecies(e.CurrentSpecies); // a new skin starts idle
+        skin = Skin(e);
+        build.DoAction(e);
+        Assert.Equal("Build", skin.Animator.LastTrigger);
 
         var toWork = Action<SO_TryGoToEmplacement>("m_DestinationType", E_EmplacementType.Working, "m_OnTrueActions", new SO_ActionHandler[0],
             "m_OnFalseActions", new SO_ActionHandler[] { Action<SO_SetCharacterState>("m_State", E_CharacterState.Walk) });
@@ -478,6 +486,12 @@ public class CharactersTests
         Assert.Equal(granted, called);
         Assert.Equal(!granted, trader.IsAsking);
         Assert.Equal(granted ? E_MoraleState.Happy : E_MoraleState.Neutral, e.GetComponent<MoraleRenderer>().CurrentMorale.GetMorale());
+
+        trader.CancelRequest(); // a worker whose room yields nothing asks for None
+        e.CurrentRoom = Scene.RoomDatas[E_RoomType.Lighthouse];
+        Action<Com.Diluvian.WorkHandling.Requests.SO_RequestProductionCost>("m_OnRequestGrantedActions", new SO_ActionHandler[] { Alter(true) }).DoAction(e);
+        Assert.False(trader.IsAsking);
+        Assert.Equal(E_MoraleState.Happy, e.GetComponent<MoraleRenderer>().CurrentMorale.GetMorale());
     }
 
     [Fact]
@@ -496,6 +510,18 @@ public class CharactersTests
         Assert.True(trader.IsGiving);
         Action<Com.Diluvian.TradeHandling.Actions.SO_CancelTrade>().DoAction(e);
         Assert.False(trader.IsGiving);
+
+        // A grant or a cancel that asks again keeps the new ask and its callbacks.
+        int cancels = 0;
+        System.Action<Trader> askAgain = t => t.RequestResource(E_ResourceType.Wood, null, _ => cancels++);
+        trader.RequestResource(E_ResourceType.None, askAgain);
+        trader.CancelRequest();
+        Assert.Equal(1, cancels);
+        trader.RequestResource(E_ResourceType.Wood, null, askAgain);
+        trader.CancelRequest();
+        Assert.True(trader.IsAsking);
+        trader.CancelRequest();
+        Assert.Equal(2, cancels);
     }
 
     [Theory]
