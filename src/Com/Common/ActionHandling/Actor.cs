@@ -95,15 +95,13 @@ namespace Com.Common.ActionHandling
         /// </summary>
         public T GetActorComponent<T>(bool findDerived)
         {
-            T dilemma = default;
-
             foreach (var item in m_Components)
             {
                 if (item is T component)
                     return component;
             }
 
-            return dilemma;
+            return default;
         }
 
         /// <summary>
