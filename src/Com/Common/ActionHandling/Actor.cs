@@ -45,10 +45,10 @@ namespace Com.Common.ActionHandling
                 for (int i = 0; i < m_Behaviours.Length; i++)
                 {
                     // Each asset is cloned so per-actor state never touches the shared asset.
-                    var be = m_Behaviours[i].CreateInstance(this);
-                    var type = be.GetComponentType(this);
+                    var behaviour = m_Behaviours[i].CreateInstance(this);
+                    var type = behaviour.GetComponentType(this);
 
-                    m_CurrentBehaviours.Add(type, be);
+                    m_CurrentBehaviours.Add(type, behaviour);
                     m_CurrentBehaviours[type].Activate(true);
                 }
             }
@@ -60,10 +60,10 @@ namespace Com.Common.ActionHandling
                 for (int i = keyList.Count - 1; i >= 0; i--)
                 {
                     var key = keyList[i];
-                    var be = m_CurrentBehaviours[key];
-                    be.Activate(false);
+                    var behaviour = m_CurrentBehaviours[key];
+                    behaviour.Activate(false);
                     m_CurrentBehaviours.Remove(key);
-                    Destroy(be);
+                    Destroy(behaviour);
                 }
             }
         }
@@ -78,12 +78,12 @@ namespace Com.Common.ActionHandling
 
             if (m_CurrentBehaviours.ContainsKey(type))
             {
-                var conc = m_CurrentBehaviours[type];
+                var oldBehaviour = m_CurrentBehaviours[type];
                 // The old behaviour is deactivated before the new one is activated so both never
                 // run at once.
-                conc.Activate(false);
+                oldBehaviour.Activate(false);
                 m_CurrentBehaviours[type] = nextBehaviour.CreateInstance(this);
-                Destroy(conc);
+                Destroy(oldBehaviour);
                 m_CurrentBehaviours[type].Activate(true);
             }
         }
