@@ -22,9 +22,7 @@ namespace Com.Common.ActionHandling
 
             for (int i = 0; i < conditions.Length; i++)
             {
-                var rez = conditions[i].TestCondition(actor);
-
-                if (rez)
+                if (conditions[i].TestCondition(actor))
                     yield = true;
             }
 
