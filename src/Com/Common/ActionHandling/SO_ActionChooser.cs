@@ -18,15 +18,15 @@ namespace Com.Common.ActionHandling
         /// </summary>
         public bool TestConditions(SO_ConditionHandler[] conditions, Actor actor)
         {
-            var yield = false;
+            var anyPassed = false;
 
             for (int i = 0; i < conditions.Length; i++)
             {
                 if (conditions[i].TestCondition(actor))
-                    yield = true;
+                    anyPassed = true;
             }
 
-            return yield;
+            return anyPassed;
         }
 
         public override void DoAction(Actor actor)
