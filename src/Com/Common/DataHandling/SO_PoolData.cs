@@ -20,39 +20,39 @@ namespace Com.Common.DataHandling
         /// Called on every created object, including reused ones, so it must reset any previous
         /// state.
         /// </summary>
-        protected abstract void Initialize(T yield);
+        protected abstract void Initialize(T created);
 
         public T Create()
         {
             // Uses the pool's default placement arguments; the overloads below set position or
             // parent afterwards.
-            T yield = PoolManager.Instance.ReuseObject(m_Model.TypeObject, default, default, default, default).GetComponent<T>();
-            Initialize(yield);
-            return yield;
+            T created = PoolManager.Instance.ReuseObject(m_Model.TypeObject, default, default, default, default).GetComponent<T>();
+            Initialize(created);
+            return created;
         }
 
         public T Create(Vector3 positon, Transform parent)
         {
-            T yield = Create();
+            T created = Create();
             // Position is set before parenting; assigning transform.parent keeps the world
             // position.
-            yield.transform.position = positon;
-            yield.transform.parent = parent;
-            return yield;
+            created.transform.position = positon;
+            created.transform.parent = parent;
+            return created;
         }
 
         public T Create(Vector3 positon)
         {
-            T yield = Create();
-            yield.transform.position = positon;
-            return yield;
+            T created = Create();
+            created.transform.position = positon;
+            return created;
         }
 
         public T Create(Transform parent)
         {
-            T yield = Create();
-            yield.transform.parent = parent;
-            return yield;
+            T created = Create();
+            created.transform.parent = parent;
+            return created;
         }
 
         /// <summary>
