@@ -11,15 +11,15 @@ namespace Com.Common.GUI.HideGUI
 		/// <summary>
 		/// Every listed object starts out shown, and each key press flips all of them together.
 		/// </summary>
-		private bool activate = true;
+		private bool m_IsShown = true;
 		private void Update()
 		{
 			if (Input.GetKeyDown(m_KeyCode))
 			{
-				activate = !activate;
+				m_IsShown = !m_IsShown;
 				for (int i = 0; i < m_ObjectsToHide.Length; i++)
 				{
-					m_ObjectsToHide[i].SetActive(activate);
+					m_ObjectsToHide[i].SetActive(m_IsShown);
 				}
 			}
 		}
