@@ -29,7 +29,7 @@ namespace Com.Common.Emplacements.Examples
             Debug.Log($"{occ.name} Enters {emp.name}");
 
             // The result is ignored; failed entries are silent apart from the log above.
-            occ.TryEnter(emp, out bool r);
+            occ.TryEnter(emp, out bool success);
         }
 
         public void OccupantExit()
