@@ -18,17 +18,15 @@ namespace Com.Common.ActionHandling
         /// </summary>
         public bool TestConditions(SO_ConditionHandler[] conditions, Actor actor)
         {
-            var yield = false;
+            var anyPassed = false;
 
             for (int i = 0; i < conditions.Length; i++)
             {
-                var rez = conditions[i].TestCondition(actor);
-
-                if (rez)
-                    yield = true;
+                if (conditions[i].TestCondition(actor))
+                    anyPassed = true;
             }
 
-            return yield;
+            return anyPassed;
         }
 
         public override void DoAction(Actor actor)
