@@ -25,7 +25,7 @@ namespace Com.Common.Emplacements
         /// </summary>
         public bool GetAvailability(Occupant<T> occupant)
         {
-            return (!m_Occupant && CheckAvailability(occupant)) ? true : false;
+            return !m_Occupant && CheckAvailability(occupant);
         }
 
         /// <summary>
