@@ -19,8 +19,8 @@ namespace Com.Common.ActionHandling
         /// </summary>
         public bool TestConditions(SO_ConditionHandler[] conditions, T component)
         {
-            var act = component.GetComponent<Actor>();
-            return TestConditions(conditions, act);
+            var actor = component.GetComponent<Actor>();
+            return TestConditions(conditions, actor);
         }
     } 
 }
