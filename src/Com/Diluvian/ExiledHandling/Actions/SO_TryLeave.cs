@@ -13,6 +13,6 @@ namespace Com.Diluvian.ExiledHandling.Actions
         /// Returns whatever the combined condition test gives; the exiled object leaves only
         /// through the chooser's follow-up.
         /// </summary>
-        public override bool Choose(ExiledObject component) => TestConditions(m_Conditions, component) ? true : false;
+        public override bool Choose(ExiledObject component) => TestConditions(m_Conditions, component);
     }
 }
