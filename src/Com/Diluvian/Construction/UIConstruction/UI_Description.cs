@@ -173,9 +173,8 @@ namespace Com.Diluvian.Construction.UIConstruction
                 occupantPicturesIterator < roomComponent.Occupants.Count && occupantPicturesIterator < _instance.m_OccupantsPictures.Count; 
                 occupantPicturesIterator++)
             {
-                // The cast through object lets any T be tested; occupants that are not character
-                // actor components leave their slot hidden.
-                I_ActorComponent<CharacterActor> occupant = (object)roomComponent.Occupants[occupantPicturesIterator] as I_ActorComponent<CharacterActor>;
+                // Occupants that are not character actor components leave their slot hidden.
+                I_ActorComponent<CharacterActor> occupant = roomComponent.Occupants[occupantPicturesIterator] as I_ActorComponent<CharacterActor>;
                 if (occupant == null)
                     continue;
                 _instance.m_OccupantsPictures[occupantPicturesIterator].Show = true;
