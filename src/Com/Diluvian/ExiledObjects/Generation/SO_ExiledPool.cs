@@ -32,18 +32,18 @@ namespace Com.Diluvian.ExiledObjects.Generation
             character.SetData(m_AvailableOccupations[Range(0, m_AvailableOccupations.Length)], m_AvailableSpecies[Range(0, m_AvailableSpecies.Length)]);
         }
 
-        protected override void Initialize(ExiledObject @yield)
+        protected override void Initialize(ExiledObject exiled)
         {
             // The staying duration is stored on the value first, so the character reads back the
             // same number rather than drawing a second one.
-            @yield.GetValue().SetStayingDays(WorldManager.RandomStayingDuration);
+            exiled.GetValue().SetStayingDays(WorldManager.RandomStayingDuration);
             
             // Only character actors get a name, occupation and species; other actors keep just the
             // staying days.
-            if (@yield.GetActor() is CharacterActor) InitializeCharacter((CharacterActor)@yield.GetActor(), @yield.GetValue().GetStayingDays());
+            if (exiled.GetActor() is CharacterActor) InitializeCharacter((CharacterActor)exiled.GetActor(), exiled.GetValue().GetStayingDays());
 
-            @yield.GetActor().ActivateComponents(true);
-            @yield.GetActor().ActivateBehaviors(true);
+            exiled.GetActor().ActivateComponents(true);
+            exiled.GetActor().ActivateBehaviors(true);
         }
         #endregion
     }
