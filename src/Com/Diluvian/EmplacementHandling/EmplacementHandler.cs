@@ -26,16 +26,16 @@ namespace Com.Diluvian.EmplacementHandling
 
         public virtual void RemoveEmplacement(E_EmplacementType emplacementType) => m_Emplacements.Remove(emplacementType);
 
-        public void GoToEmplacement(E_EmplacementType emplacement)
+        public void GoToEmplacement(E_EmplacementType emplacementType)
         {
             // Throws when the type is absent; callers check HasEmplacement first, as
             // SO_TryGoToEmplacement does.
-            transform.position = m_Emplacements[emplacement].transform.position;
+            transform.position = m_Emplacements[emplacementType].transform.position;
 
-            IsInside = m_Emplacements[emplacement].IsInside;
+            IsInside = m_Emplacements[emplacementType].IsInside;
         }
 
-        public bool HasEmplacement(E_EmplacementType emplacement) => m_Emplacements.ContainsKey(emplacement);
+        public bool HasEmplacement(E_EmplacementType emplacementType) => m_Emplacements.ContainsKey(emplacementType);
 
         /// <summary>
         /// Both activating and deactivating drop every registered emplacement.
