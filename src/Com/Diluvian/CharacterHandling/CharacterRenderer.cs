@@ -36,37 +36,37 @@ namespace Com.Diluvian.CharacterHandling
                 // restarted.
                 if (value != m_CurrentState)
                 {
-                    int triggerRoutine;
+                    int trigger;
                     switch (value)
                     {
                         case E_CharacterState.Idle:
-                            triggerRoutine = m_Idle; 
+                            trigger = m_Idle; 
                             break;
                         case E_CharacterState.Walk:
-                            triggerRoutine = m_Walk;
+                            trigger = m_Walk;
                             break;
                         case E_CharacterState.Hi:
-                            triggerRoutine = m_Hi;
+                            trigger = m_Hi;
                             break;
                         case E_CharacterState.Sit:
-                            triggerRoutine = m_Sit;
+                            trigger = m_Sit;
                             break;
                         case E_CharacterState.Work:
-                            triggerRoutine = m_Work;
+                            trigger = m_Work;
                             break;
                         case E_CharacterState.Sit_Eat:
-                            triggerRoutine = m_SitEat;
+                            trigger = m_SitEat;
                             break;
                         case E_CharacterState.Build:
-                            triggerRoutine = m_Build;
+                            trigger = m_Build;
                             break;
                         // Unknown states fall back to the Idle trigger, while m_CurrentState still
                         // stores the value that was set.
                         default:
-                            triggerRoutine = m_Idle;
+                            trigger = m_Idle;
                             break;
                     }
-                    m_Renderer.Animator.SetTrigger(triggerRoutine);
+                    m_Renderer.Animator.SetTrigger(trigger);
 
                     m_CurrentState = value;
                 }
