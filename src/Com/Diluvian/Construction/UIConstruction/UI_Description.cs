@@ -129,7 +129,7 @@ namespace Com.Diluvian.Construction.UIConstruction
         private static Dictionary<E_SpeciesType, Sprite> m_Pictures = null;
         #endregion
 
-        #region SURVIVAL_ICONS
+        #region CHARACTER_ACTIVITIES
         [System.Serializable]
         private struct CharacterActivity
         {
