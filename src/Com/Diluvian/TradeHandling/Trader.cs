@@ -71,9 +71,9 @@ namespace Com.Diluvian.TradeHandling
             m_RequestCallback = requestCallback;
             m_CancelCallback = cancelCallback;
 
-            // Zero, or None, skips the dispatcher and grants the request at once, without raising
+            // None skips the dispatcher and grants the request at once, without raising
             // m_OnAskResource.
-            if (request != 0)
+            if (request != E_ResourceType.None)
             {
                 m_OnAskResource?.Invoke();
                 m_ResourceDispatcher.SetActive(true);
