@@ -16,12 +16,11 @@ namespace Com.Diluvian.MoraleHandling
 
         public event System.Action OnValueChange;
         /// <summary>
-        /// Ignores values outside Sad to Happy. This relies on Sad being the lowest value, since
-        /// value &gt;= 0 is checked.
+        /// Ignores values outside Sad to Happy.
         /// </summary>
         private void UpdateMorale(E_MoraleState value)
         {
-            if (value >= 0 && value <= E_MoraleState.Happy)
+            if (value >= E_MoraleState.Sad && value <= E_MoraleState.Happy)
             {
                 m_CurrentMorale = value;
                 OnValueChange?.Invoke();
