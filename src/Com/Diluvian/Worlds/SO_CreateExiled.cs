@@ -20,9 +20,7 @@ namespace Com.Diluvian.Worlds
         {
             // The int overload of Random.Range excludes the maximum, so the index stays within the
             // array.
-            int rand_exiledpool = Random.Range(0, m_ExiledPools.Length);
-
-            var exiledObject = m_ExiledPools[rand_exiledpool].Create(WorldManager.CharactersContainer);
+            var exiledObject = m_ExiledPools[Random.Range(0, m_ExiledPools.Length)].Create(WorldManager.CharactersContainer);
 
             exiledObject.Arrive();
         }
