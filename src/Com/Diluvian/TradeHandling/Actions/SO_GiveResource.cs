@@ -17,9 +17,7 @@ namespace Com.Diluvian.TradeHandling.Actions
         /// </summary>
         public override void DoAction(Trader component)
         {
-            var resource = GetResource(component.GetActor().GetActorComponent<T>());
-
-            component.GiveResource(resource);
+            component.GiveResource(GetResource(component.GetActor().GetActorComponent<T>()));
         }
         #endregion
     }
