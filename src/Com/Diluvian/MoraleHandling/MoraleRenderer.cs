@@ -28,13 +28,13 @@ namespace Com.Diluvian.MoraleHandling
         {
             if (callback != null)
             {
-                void E_DoCallBack()
+                void Emote_OnRenderEnd()
                 {
-                    m_Emote.OnRenderEnd -= E_DoCallBack;
+                    m_Emote.OnRenderEnd -= Emote_OnRenderEnd;
                     callback.Invoke();
                 }
 
-                m_Emote.OnRenderEnd += E_DoCallBack;
+                m_Emote.OnRenderEnd += Emote_OnRenderEnd;
             }
 
             switch (m_CurrentMorale.GetMorale())
