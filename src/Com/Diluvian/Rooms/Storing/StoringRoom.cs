@@ -70,8 +70,8 @@ namespace Com.Diluvian.Rooms.Storing
         /// </summary>
         private void DragAndDropController_OnStartDrag(I_Droppable droppable)
         {
-            Occupant<I_ResourceHandler> res = droppable.GetTransform().GetComponent<Occupant<I_ResourceHandler>>();
-            if (res != null && GetAvailability(res))
+            Occupant<I_ResourceHandler> resource = droppable.GetTransform().GetComponent<Occupant<I_ResourceHandler>>();
+            if (resource != null && GetAvailability(resource))
             {
                 m_currentFx = PoolManager.Instance.ReuseObject(m_FxType, m_FxParent.position, default(Quaternion), null, m_FxParent).GetComponent<PoolObject>();
             }
