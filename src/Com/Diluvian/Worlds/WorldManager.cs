@@ -52,11 +52,11 @@ namespace Com.Diluvian.Worlds
         {
             get
             {
-                var minExile = m_Instance.m_StayingDay_Average - m_Instance.m_StayingDay_Range;
+                var minDays = m_Instance.m_StayingDay_Average - m_Instance.m_StayingDay_Range;
                 // The + 1 is needed because the int overload of Random.Range excludes its maximum.
-                var maxExile = m_Instance.m_StayingDay_Average + m_Instance.m_StayingDay_Range + 1;
+                var maxDays = m_Instance.m_StayingDay_Average + m_Instance.m_StayingDay_Range + 1;
 
-                return UnityEngine.Random.Range(minExile, maxExile);
+                return UnityEngine.Random.Range(minDays, maxDays);
             }
         }
 
