@@ -19,7 +19,7 @@ public class DragAndDropController : Controller
     private LayerMask m_layerMaskDropArea;
     private float m_rayDistance = 100f;
     private RaycastHit2D m_hit2D;
-    private RaycastHit2D m_lastInteractableRayCasted;
+    private RaycastHit2D m_lastDropAreaHit;
 
     public Vector3 MousePosition
     {
@@ -134,19 +134,19 @@ public class DragAndDropController : Controller
         {
             // Compares the colliders: hits convert to bool, so comparing them would miss a move
             // straight from one area onto the next.
-            if (m_lastInteractableRayCasted.collider != m_hit2D.collider)
+            if (m_lastDropAreaHit.collider != m_hit2D.collider)
             {
-                m_CurrentDroppable.OnExitDrop(m_lastInteractableRayCasted.collider);
+                m_CurrentDroppable.OnExitDrop(m_lastDropAreaHit.collider);
                 m_CurrentDroppable.OnEnterDrop(m_hit2D.collider);
             }
-            m_lastInteractableRayCasted = m_hit2D;
+            m_lastDropAreaHit = m_hit2D;
         }
         else
         {
-            if (m_lastInteractableRayCasted)
+            if (m_lastDropAreaHit)
             {
-                m_CurrentDroppable.OnExitDrop(m_lastInteractableRayCasted.collider);
-                m_lastInteractableRayCasted = default;
+                m_CurrentDroppable.OnExitDrop(m_lastDropAreaHit.collider);
+                m_lastDropAreaHit = default;
             }
         }
         if (Input.GetMouseButtonUp(0))
