@@ -25,11 +25,11 @@ public class DragAndDropController : Controller
     {
         get
         {
-            Vector3 _pointerRect = Input.mousePosition;
+            Vector3 pointerPosition = Input.mousePosition;
             // Puts the point on the z = 0 plane in front of the camera for ScreenToWorldPoint.
-            _pointerRect.z = -m_camera.transform.position.z;
-            _pointerRect = m_camera.ScreenToWorldPoint(_pointerRect);
-            return _pointerRect;
+            pointerPosition.z = -m_camera.transform.position.z;
+            pointerPosition = m_camera.ScreenToWorldPoint(pointerPosition);
+            return pointerPosition;
         }
     }
 
