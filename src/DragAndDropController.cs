@@ -28,8 +28,7 @@ public class DragAndDropController : Controller
             Vector3 pointerPosition = Input.mousePosition;
             // Puts the point on the z = 0 plane in front of the camera for ScreenToWorldPoint.
             pointerPosition.z = -m_camera.transform.position.z;
-            pointerPosition = m_camera.ScreenToWorldPoint(pointerPosition);
-            return pointerPosition;
+            return m_camera.ScreenToWorldPoint(pointerPosition);
         }
     }
 
