@@ -21,20 +21,20 @@ public class FloatingResources : LinearObject, IInteractable
     {
         // A resource item is created before knowing whether the Hangar accepts it.
         Com.Diluvian.ResourceHandling.ResourceItem resource = ResourcesManager.CreateResource(m_resourceDatas);
-        bool addRes;
-        Com.Diluvian.Villages.Village.TryEnterRoom<Com.Diluvian.ResourceHandling.I_ResourceHandler>(E_RoomType.Hangar, resource, out addRes);
+        bool accepted;
+        Com.Diluvian.Villages.Village.TryEnterRoom<Com.Diluvian.ResourceHandling.I_ResourceHandler>(E_RoomType.Hangar, resource, out accepted);
 
         // Its position is read before it is moved, and used as the target of the collect
         // animation.
-        Vector3 temPos = resource.transform.position;
+        Vector3 previousPos = resource.transform.position;
 
-        if (addRes)
+        if (accepted)
         {
             // When accepted, the floating object goes back to the pool and the item animates from
             // here to its stored position.
             m_poolObject.DisposeObject();
             resource.SetPosition(this.transform.position);
-            resource.PlayCollectAnimation(temPos);
+            resource.PlayCollectAnimation(previousPos);
         }
         else
         {
