@@ -65,9 +65,7 @@ public class Grid : MonoBehaviour
         x = Mathf.FloorToInt(x / m_cellSize);
         y = Mathf.FloorToInt(y / m_cellSize);
         
-        var intermediate = new Vector2Int((int)x, (int)y);
-
-        return new Vector2Int( intermediate.x, intermediate.y);
+        return new Vector2Int((int)x, (int)y);
     }
     
     /// <summary>
