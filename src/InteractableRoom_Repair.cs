@@ -39,7 +39,7 @@ public class InteractableRoom_Repair : Interactable
         base.OnClick();
 
         // Looks up the filled slot at this cell and passes it to the repair.
-        ClickRoom(RoomManager.GetEmplacementFilled(1, Grid.Instance.GetIndexCellByPosition(transform.position)));
+        ClickRoom(RoomManager.GetEmplacementFilled((int)E_SurvivalWayType.Village, Grid.Instance.GetIndexCellByPosition(transform.position)));
     }
 
     protected virtual void ClickRoom(Room room) => ConstructionManager.RepairRoom(room);
