@@ -433,7 +433,7 @@ public class MainCamera : MonoBehaviour
             float thirdAngle = Vector3.Angle(worldPointerCenter - worldPointerCenterAtZ0, worldPointerCenter - worldPointorZoom);
             // The zoom step divided by the cosine of the pointer ray's angle gives the distance
             // the camera travels along that ray.
-            float thirdAngleDistance = Vector3.Distance(worldPointerCenter, worldPointorFinalZoom) / Mathf.Cos((Mathf.PI / 180) * thirdAngle);
+            float thirdAngleDistance = Vector3.Distance(worldPointerCenter, worldPointorFinalZoom) / Mathf.Cos(Mathf.Deg2Rad * thirdAngle);
             Vector3 vectoringWorldPos = worldPointorZoom - worldPointerCenter;
             Vector3 vectoringWorldResult = vectoringWorldPos.normalized * thirdAngleDistance;
             m_targetPosition = worldPointerCenter + vectoringWorldResult;
