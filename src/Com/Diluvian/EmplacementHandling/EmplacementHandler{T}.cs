@@ -14,6 +14,6 @@ namespace Com.Diluvian.EmplacementHandling
         /// Sealed so that both GetActor paths always return the same typed actor.
         /// </summary>
         public sealed override Actor GetActor() => GetGenericActor();
+        #endregion
     }
-    #endregion
 }
