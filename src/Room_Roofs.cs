@@ -27,12 +27,12 @@ public class Room_Roofs : Room_Component
         
         // Index 0 of GetComponentsInChildren is this object's own transform, so the loop starts at
         // 1 to collect only children.
-        var childFences = GetComponentsInChildren<Transform>(true);
+        var childRoofs = GetComponentsInChildren<Transform>(true);
 
         m_roof.Clear();
-        for (int i = 1; i < childFences.Length; i++)
+        for (int i = 1; i < childRoofs.Length; i++)
         {
-            m_roof.Add(childFences[i].gameObject);
+            m_roof.Add(childRoofs[i].gameObject);
         }
     }
 
