@@ -15,7 +15,7 @@ public class Room_Scraps : Room_Component
     /// </summary>
     public void GenerateScraps()
     {
-        var list = new List<Sprite>(RoomManager.GetScrapsList());
+        var scrapSprites = new List<Sprite>(RoomManager.GetScrapsList());
 
         m_hit2D = Physics2D.Raycast(m_room.CenterPosition, Vector3.down, RoomManager.rayCastLengthVertical,
             RoomManager.layerMaskInteractable);
@@ -24,18 +24,18 @@ public class Room_Scraps : Room_Component
             // Assumes whatever the ray hits on the interactable layer has a Room with RoomScraps.
             m_roomHitted = m_hit2D.transform.GetComponent<Room>();
             
-            list.Remove(m_roomHitted.RoomScraps.ScrapLeft.sprite);
-            list.Remove(m_roomHitted.RoomScraps.ScrapRight.sprite);
+            scrapSprites.Remove(m_roomHitted.RoomScraps.ScrapLeft.sprite);
+            scrapSprites.Remove(m_roomHitted.RoomScraps.ScrapRight.sprite);
         }
 
-        var index = new Sprite[2];
-        index[0] = list[Random.Range(0, list.Count)];
-        list.Remove(index[0]);
-        index[1] = list[Random.Range(0, list.Count)];
+        var chosenSprites = new Sprite[2];
+        chosenSprites[0] = scrapSprites[Random.Range(0, scrapSprites.Count)];
+        scrapSprites.Remove(chosenSprites[0]);
+        chosenSprites[1] = scrapSprites[Random.Range(0, scrapSprites.Count)];
 
         for (int i = 0; i < m_scrapsRenderer.Count; i++)
         {
-            m_scrapsRenderer[i].sprite = index[i];
+            m_scrapsRenderer[i].sprite = chosenSprites[i];
         }
     }
 
