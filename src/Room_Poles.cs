@@ -27,11 +27,11 @@ public class Room_Poles : Room_Component
 
             m_roomHitted = RoomManager.GetEmplacementFilled((int)m_room.SurvivalWay, indexPos.x, indexPos.y - 1);
 
-            bool condition = RoomManager.CheckRoomNullOrEmpty(m_roomHitted) && !(indexPos.y - 1 < 0);
+            bool showPole = RoomManager.CheckRoomNullOrEmpty(m_roomHitted) && !(indexPos.y - 1 < 0);
             
-            m_poles[i].gameObject.SetActive(condition);
+            m_poles[i].gameObject.SetActive(showPole);
 
-            if (!condition)
+            if (!showPole)
             {
                 continue;
             }
