@@ -238,7 +238,7 @@ public class Room : Interactable
         m_walls.SetActive(false);
         // Recomputes once more after the next physics step, so that components see colliders that
         // have only just been placed.
-        StartCoroutine(EndOfFrame());
+        StartCoroutine(RecomputeAfterPhysicsStep());
         OnRecomputeRoomComponent?.Invoke();
         InitBuild();
         // Runs the first build step at once, so a new room already shows step 0.
@@ -255,7 +255,7 @@ public class Room : Interactable
             m_roomPoles.DisplayPole();
     }
 
-    IEnumerator EndOfFrame()
+    IEnumerator RecomputeAfterPhysicsStep()
     {
         yield return new WaitForFixedUpdate();
         RecomputeRoomComponent();
