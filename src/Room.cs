@@ -478,7 +478,7 @@ public class Room : Interactable
             // A zero offset is treated as having no anchor.
             if (m_indexesAnchorPoint[i] != Vector2.zero)
             {
-                bool canBuildLeft = true;
+                bool cellsAreFree = true;
                 bool canBuildDown = false;
                 Vector2 anchorPointPosition = Grid.Instance.GetIndexCellByPosition(transform.position) + m_indexesAnchorPoint[i];
                 for (int x = 0; x < roomSizeUnit.x; x++)
@@ -488,11 +488,11 @@ public class Room : Interactable
                         Vector2Int roomIndex = new Vector2Int((int)anchorPointPosition.x + x, (int)anchorPointPosition.y + y);
                         if (!RoomManager.IsInsideGrid(roomIndex) || RoomManager.GetEmplacementFilled((int)survivalWay, roomIndex.x, roomIndex.y) != null)
                         {
-                            canBuildLeft = false;
+                            cellsAreFree = false;
                             break;
                         }
                     }
-                    if (canBuildLeft)
+                    if (cellsAreFree)
                     {
                         // Placement needs the grid floor or an occupied cell below at least one
                         // column.
@@ -503,7 +503,7 @@ public class Room : Interactable
                         }
                     }
                 }
-                if (canBuildLeft && canBuildDown)
+                if (cellsAreFree && canBuildDown)
                 {
                     PoolManager.Instance.ReuseObject(E_PoolEnum.Button_AnchorRoom, Grid.Instance.GetCellCenterPosition(Grid.Instance.GetPositionCellByIndex((int)anchorPointPosition.x, (int)anchorPointPosition.y)));
                 }
