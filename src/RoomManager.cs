@@ -10,8 +10,8 @@ public class RoomManager : MonoBehaviour
     /// </summary>
     private static List<List<List<Room>>> m_emplacement = new List<List<List<Room>>>();
 
-    private static float UNITY_UNIT = (float)100;
-    private static float CELL_PIXEL = (float)500;
+    private static float UNITY_UNIT = 100;
+    private static float CELL_PIXEL = 500;
     /// <summary>
     /// 500 pixel cells at 100 pixels per unit give 5 world units per cell, so halfCellSize is 2.5.
     /// </summary>
@@ -92,7 +92,7 @@ public class RoomManager : MonoBehaviour
     /// <summary>
     /// No bounds check here; a room overhanging the grid edge throws an index error.
     /// </summary>
-    public static void AddRoom(int survivalWayIndex, int x, int y, Room room) => m_emplacement[(int)survivalWayIndex][x][y] = room;
+    public static void AddRoom(int survivalWayIndex, int x, int y, Room room) => m_emplacement[survivalWayIndex][x][y] = room;
     public static void AddRoom(int survivalWayIndex, Vector2Int indexPosition, Room room) => AddRoom(survivalWayIndex, indexPosition.x, indexPosition.y, room);
 
     public static void LogROOMPlaced()
@@ -129,7 +129,7 @@ public class RoomManager : MonoBehaviour
         if (x < 0 || x > gridSize.x || y < 0 || y > gridSize.y)
             return;
 
-        m_emplacement[(int)survivalWayIndex][x][y] = null;
+        m_emplacement[survivalWayIndex][x][y] = null;
     }
 
     private void Awake()
