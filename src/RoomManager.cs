@@ -101,9 +101,9 @@ public class RoomManager : MonoBehaviour
         {
             for (int y = 0; y < 6; y++)
             {
-                if (m_emplacement[1][x][y] != null)
+                if (m_emplacement[(int)E_SurvivalWayType.Village][x][y] != null)
                 {
-                    Debug.LogWarning("Room : " + m_emplacement[1][x][y].gameObject.name + "______x : " + x + "    y : " + y);
+                    Debug.LogWarning("Room : " + m_emplacement[(int)E_SurvivalWayType.Village][x][y].gameObject.name + "______x : " + x + "    y : " + y);
                 }
             }
         }
