@@ -44,7 +44,7 @@ public class SpriteAnimator : MonoBehaviour
     {
         // With no delay the start time is not reset, so the phase follows Time.time from its
         // stored start.
-        m_hasFinishWaitDelay = m_delayFrameBeforeStart == 0 ? true : false;
+        m_hasFinishWaitDelay = m_delayFrameBeforeStart == 0;
         m_elapsedFrameDelay = 0;
     }
 
