@@ -164,7 +164,7 @@ public class WeatherManager : MonoBehaviour
     {
         // The int overload of Random.Range excludes the upper bound, so every entry can be picked
         // and the index never overflows.
-        m_currentIndexDatas = (int)m_typeToGenerate[Mathf.FloorToInt(UnityEngine.Random.Range(0, m_typeToGenerate.Length))];
+        m_currentIndexDatas = (int)m_typeToGenerate[UnityEngine.Random.Range(0, m_typeToGenerate.Length)];
         m_currentData = m_datas[m_currentIndexDatas];
 
         foreach (Transform t in transform)
