@@ -35,10 +35,10 @@ public class ThunderGenerator : GeneratorLinearObject
     /// </summary>
     protected override Vector3 GetRandomPos(bool randomizePos = false)
     {
-        float value = randomizePos ? Random.Range(m_sizeBoundariesVertical.x, m_sizeBoundariesVertical.y) : this.transform.position.y;
+        float positionY = randomizePos ? Random.Range(m_sizeBoundariesVertical.x, m_sizeBoundariesVertical.y) : this.transform.position.y;
         return new Vector3(
             Random.Range(m_sizeBoundariesHorizontal.x, m_sizeBoundariesHorizontal.y),
-            value,
+            positionY,
             Random.Range(m_sizeBoundariesDepth.x, m_sizeBoundariesDepth.y)
         );
     }
