@@ -21,14 +21,14 @@ public class SpriteCycle : MonoBehaviour
 		get { return mPosition; }
 		set
 		{
-			float mScaleX = transform.localScale.x;
+			float scaleX = transform.localScale.x;
 			mPosition = value;
 			
-			if(mScaleX > 0)
+			if(scaleX > 0)
 			{
 				// Divides by the scale to keep scrolling in local units. A zero or negative scale
 				// leaves the value undivided.
-				mPosition /= mScaleX;
+				mPosition /= scaleX;
 			}
 			
 			Vector3 localPosition = Vector3.zero;
