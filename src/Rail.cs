@@ -79,7 +79,7 @@ public class Rail : MonoBehaviour
         }
         else if(ratio <0f)
         {
-            m_indexSection = m_indexSection = Mathf.Clamp(m_indexSection - direction, 0, m_nodes.Count - 1); ;
+            m_indexSection = Mathf.Clamp(m_indexSection - direction, 0, m_nodes.Count - 1);
 
             ComputeSections();
         }
@@ -114,7 +114,7 @@ public class Rail : MonoBehaviour
         }
         else if (ratio < 0f)
         {
-            m_indexSection = m_indexSection = Mathf.Clamp(m_indexSection - direction, 0, m_nodes.Count - 1); ;
+            m_indexSection = Mathf.Clamp(m_indexSection - direction, 0, m_nodes.Count - 1);
 
             ComputeSections();
         }
