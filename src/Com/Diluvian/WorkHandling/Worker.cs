@@ -73,7 +73,7 @@ namespace Com.Diluvian.WorkHandling
         protected override void OnValidate() { base.OnValidate(); if (!m_Actor) { m_Actor = GetComponent<CharacterActor>(); } }
         #endregion
 
-        #region Override Methods of RoomComponent
+        #region Override Methods of Occupant
         public override I_OccupationHandler GetValue()
         {
             return m_Occupation;
